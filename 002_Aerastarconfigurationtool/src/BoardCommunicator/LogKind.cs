@@ -1,0 +1,7 @@
+namespace Valbetra.Dornezo.Configurator.Utils {
+    public enum LogKind {
+        Alarm,
+        History,
+        Calibration,
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using Valbetra.Dornezo.Rtdb.Logs;
+
+namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
+{
+	public class AlarmLogReadedEventArgs : EventArgs
+	{
+		readonly IAlarmStorage storage;
+
+		public AlarmLogReadedEventArgs(IAlarmStorage storage)
+		{
+			this.storage = storage;
+		}
+
+		public IAlarmStorage Storage
+		{
+			get { return storage; }
+		}
+
+
+	}
+
+}

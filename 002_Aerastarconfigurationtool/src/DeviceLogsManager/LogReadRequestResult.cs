@@ -1,0 +1,6 @@
+namespace Valbetra.Dornezo.Configurator.DeviceLogsManager {
+    public enum LogReadRequestResult {
+        Rejected = 0,
+        Accepted,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Valbetra.Dornezo.Configurator.Models {
+    public enum AppWorkMode {
+        Board,
+        Demo,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Valbetra.Dornezo.Configurator.Policy {
+    public enum Roles {
+        None,
+        User,
+        Installer,
+        Admin
+    }
+}

@@ -1,0 +1,8 @@
+using Valbetra.Dornezo.Configurator.ViewModels;
+
+namespace Valbetra.Dornezo.Configurator.View {
+    public interface IPasswordView {
+        void Close();
+        void SetViewModel(IPasswordViewModel vm);
+    }
+}

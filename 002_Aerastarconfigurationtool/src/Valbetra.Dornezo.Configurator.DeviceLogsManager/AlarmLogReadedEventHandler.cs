@@ -1,0 +1,3 @@
+namespace Valbetra.Dornezo.Configurator.DeviceLogsManager {
+    public delegate void AlarmLogReadedEventHandler(object sender, AlarmLogReadedEventArgs arg);
+}

@@ -1,0 +1,8 @@
+namespace Valbetra.Dornezo.Configurator.ViewModels {
+    public enum AirFlowSelection {
+        None,
+        Image,
+        Pair,
+        Speed,
+    }
+}

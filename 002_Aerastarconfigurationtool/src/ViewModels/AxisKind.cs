@@ -1,0 +1,12 @@
+namespace Valbetra.Dornezo.Configurator.ViewModels {
+    public enum AxisKind {
+        Temperature,
+        Voltage,
+        TempError,
+        Digital,
+        Taho,
+        Debug,
+        Percentages,
+        PPM, 
+    }
+}

@@ -1,0 +1,6 @@
+namespace Valbetra.Dornezo.Configurator.ViewModels {
+    public enum HousingKind {
+        Social,
+        NonSocial,
+    }
+}
