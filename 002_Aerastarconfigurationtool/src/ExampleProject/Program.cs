@@ -5,7 +5,7 @@ using System.Windows;
 using Valbetra.Dornezo.Configurator.View;
 using Valbetra.Dornezo.Configurator.ViewModels;
 using Valbetra.Dornezo.Core;
-using Microsoft.Practices.Unity;
+using Unity;
 using NLog;
 
 namespace Valbetra.Dornezo.Configurator

@@ -7,7 +7,6 @@ using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Configurator.Policy;
 using Valbetra.Dornezo.Configurator.Utils;
 using Valbetra.Dornezo.Rtdb.Logs;
-using Microsoft.Practices.ServiceLocation;
 using NLog;
 
 namespace Valbetra.Dornezo.Configurator.ViewModels {

@@ -4,8 +4,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Input;
 using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Configurator.Policy;
-using Valbetra.Dornezo.Rtdb.Collections;
-using Valbetra.Dornezo.Rtdb.Linq;
 using Valbetra.Dornezo.Rtdb.Models;
 
 namespace Valbetra.Dornezo.Configurator.ViewModels{

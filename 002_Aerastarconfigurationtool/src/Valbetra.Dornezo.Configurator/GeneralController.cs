@@ -7,13 +7,12 @@ using Valbetra.Dornezo.Configurator.Policy;
 using Valbetra.Dornezo.Configurator.Properties;
 using Valbetra.Dornezo.Configurator.Utils;
 using Valbetra.Dornezo.Configurator.ViewModels;
-using Valbetra.Dornezo.Configurator.Views;
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb;
 using Valbetra.Dornezo.Rtdb.Logs;
 using Valbetra.Dornezo.Rtdb.Models;
 using Ektos.Communication.Core;
-using Microsoft.Practices.Unity;
+using Unity;
 using NLog;
 
 namespace Valbetra.Dornezo.Configurator

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb;

@@ -4,7 +4,7 @@ using Valbetra.Dornezo.Configurator.Properties;
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb;
 using Valbetra.Dornezo.Rtdb.Models;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Windows;

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Markup;
 
 using Valbetra.Dornezo.Core;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Valbetra.Dornezo.Configurator
 {

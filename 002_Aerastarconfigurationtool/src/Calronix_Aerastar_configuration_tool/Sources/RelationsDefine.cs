@@ -1,7 +1,8 @@
 using Valbetra.Dornezo.Configurator.Policy;
 using Valbetra.Dornezo.Configurator.Utils;
 using Valbetra.Dornezo.Rtdb;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Configurator.View;
 using Valbetra.Dornezo.Configurator.ViewModels;

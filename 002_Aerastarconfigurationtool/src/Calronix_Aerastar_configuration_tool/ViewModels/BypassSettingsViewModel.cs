@@ -9,7 +9,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
     using Valbetra.Dornezo.Core;
     using Valbetra.Dornezo.Rtdb;
     using Valbetra.Dornezo.Rtdb.Models;
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     public class BypassSettingsViewModel : SettingPartViewModel, IRtdbDependent, IRtdbUpdates
     {

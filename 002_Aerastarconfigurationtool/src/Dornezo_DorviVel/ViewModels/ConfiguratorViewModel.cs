@@ -5,11 +5,10 @@ using System.Windows.Threading;
 
 using GalaSoft.MvvmLight;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Configurator.ViewModels;
-using Valbetra.Dornezo.Configurator.ViewModels.Demand;
 using Valbetra.Dornezo.Configurator.Properties;
 
 namespace Valbetra.Dornezo.Configurator.ViewModels

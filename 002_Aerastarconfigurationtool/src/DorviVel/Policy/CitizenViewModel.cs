@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Configurator.ViewModels;

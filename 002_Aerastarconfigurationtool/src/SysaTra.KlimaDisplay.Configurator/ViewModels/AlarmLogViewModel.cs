@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb.Logs;
-using Microsoft.Practices.Unity;
+using Unity;
 using Valbetra.Dornezo.Configurator.Policy;
 
 namespace Valbetra.Dornezo.Configurator.ViewModels

@@ -9,7 +9,7 @@ using Valbetra.Dornezo.Configurator.Models;
 using System.Collections.ObjectModel;
 using Valbetra.Dornezo.Configurator.Policy;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.Unity;
+using Unity;
 using Valbetra.Dornezo.Configurator.View;
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb;

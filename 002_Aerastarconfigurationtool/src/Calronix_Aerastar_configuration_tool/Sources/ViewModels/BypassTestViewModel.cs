@@ -7,7 +7,7 @@ using Valbetra.Dornezo.Configurator.Policy;
 using Valbetra.Dornezo.Configurator.Properties;
 using Valbetra.Dornezo.Rtdb;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.Unity;
+using Unity;
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb.Models;
 using NLog;

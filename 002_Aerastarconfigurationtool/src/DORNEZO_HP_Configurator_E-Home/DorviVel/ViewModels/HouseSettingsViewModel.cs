@@ -6,7 +6,7 @@ using GalaSoft.MvvmLight.Command;
 using DorviVel.Models;
 using DorviVel.Policy;
 using DorviVel.Properties;
-using Microsoft.Practices.Unity;
+using Unity;
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb;
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Valbetra.Dornezo.Rtdb;
 using Valbetra.Dornezo.Rtdb.Models;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Configurator.Models;

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Resources;
 using System.Xml.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Configurator.Utils;
 using Valbetra.Dornezo.Core;

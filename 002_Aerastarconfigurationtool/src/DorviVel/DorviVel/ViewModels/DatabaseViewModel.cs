@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Xml.Linq;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Win32;
 using NLog;
 using Valbetra.Dornezo.Configurator.Models;

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb;

@@ -1,11 +1,5 @@
-using Valbetra.Dornezo.Configurator.Model;
-using Valbetra.Dornezo.Configurator.Model.Messages;
 using Valbetra.Dornezo.Configurator.Policy;
-using Valbetra.Dornezo.Configurator.View.Enums;
-using Valbetra.Dornezo.Rtdb.Enums;
 using GalaSoft.MvvmLight.Messaging;
-using Valbetra.Dornezo.Configurator.View.Controls.Trend;
-using Valbetra.Dornezo.Configurator.ViewModels.Settings;
 
 namespace Valbetra.Dornezo.Configurator.ViewModels {
  public class MainTabViewModel : CitizenViewModel, IMainTabViewModel {

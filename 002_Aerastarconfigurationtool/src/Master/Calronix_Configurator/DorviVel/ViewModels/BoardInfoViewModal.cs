@@ -19,7 +19,7 @@ using Valbetra.Dornezo.Rtdb;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.Unity;
+using Unity;
 using Valbetra.Dornezo.Rtdb.Models;
 using Action = System.Action;
 
