@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+
+namespace Valbetra.Dornezo.Rtdb.Logs
+{
+    /// <summary>
+    /// History log read from the board.
+    /// </summary>
+    public class HistoryStorage : IHistoryStorage
+    {
+        private readonly HistoryLogHeader header;
+
+        private readonly List<HistoryLogEntry> entries;
+
+        public HistoryStorage(HistoryLogHeader header, IEnumerable<HistoryLogEntry> entries)
+        {
+            this.header = header;
+            this.entries = new List<HistoryLogEntry>(entries);
+        }
+
+        public HistoryLogHeader Header
+        {
+            get { return header; }
+        }
+
+        public IEnumerable<HistoryLogEntry> Entries
+        {
+            get { return entries; }
+        }
+
+        public int Count
+        {
+            get { return entries.Count; }
+        }
+
+        /// <summary>
+        /// Puts the entries in ascending order of their time stamps.
+        /// </summary>
+        public void SortByTimeStamp()
+        {
+            entries.Sort((a, b) => a.TimeStamp.CompareTo(b.TimeStamp));
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Valbetra.Dornezo.Rtdb
+{
+    /// <summary>
+    /// Access of the configurator to a parameter.
+    /// </summary>
+    public enum ParameterAccess
+    {
+        RO,
+        RW,
+        ReadWrite = RW
+    }
+}
