@@ -22,7 +22,7 @@ namespace Valbetra.Dornezo.Configurator.Models
 
 			var hours = (Hours[])Enum.GetValues(typeof(Hours));
 			foreach (var hour in hours) {
-				context.Add(hour, WeekProgramHourState.Off);
+				context.Add(hour, WeekProgramHourState.None);
 			}
 			return context;
 		}
@@ -33,7 +33,7 @@ namespace Valbetra.Dornezo.Configurator.Models
 
 			var hours = (Hours[])Enum.GetValues(typeof(Hours));
 			foreach (var hour in hours) {
-				context.Add(hour, WeekProgramHourState.Step3);
+				context.Add(hour, WeekProgramHourState.FanStep3);
 			}
 			return context;
 		}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Valbetra.Dornezo.Rtdb.Models;
+using Range = Valbetra.Dornezo.Rtdb.Models.Range;
 
 namespace Valbetra.Dornezo.Configurator.Utils {
 

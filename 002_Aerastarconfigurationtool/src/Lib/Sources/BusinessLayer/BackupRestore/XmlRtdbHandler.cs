@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Valbetra.Dornezo.Rtdb.Models;
+using Range = Valbetra.Dornezo.Rtdb.Models.Range;
 using Valbetra.Dornezo.Rtdb;
 using Valbetra.Dornezo.Core.Exceptions;
 
