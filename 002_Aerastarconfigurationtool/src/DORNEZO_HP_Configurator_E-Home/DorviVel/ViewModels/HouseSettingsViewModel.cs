@@ -3,9 +3,9 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
-using DorviVel.Models;
-using DorviVel.Policy;
-using DorviVel.Properties;
+using Valbetra.Dornezo.Configurator.Models;
+using Valbetra.Dornezo.Configurator.Policy;
+using Valbetra.Dornezo.Configurator.Properties;
 using Unity;
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb;
@@ -13,7 +13,7 @@ using System.Collections.Generic;
 using Valbetra.Dornezo.Rtdb.Models;
 using ParameterRawData = Valbetra.Dornezo.Rtdb.Models.ParameterRawData;
 
-namespace DorviVel.ViewModels
+namespace Valbetra.Dornezo.Configurator.ViewModels
 {
     public class HouseSettingsViewModel : SettingPartViewModel, IRtdbDependent, IRtdbUpdates
     {

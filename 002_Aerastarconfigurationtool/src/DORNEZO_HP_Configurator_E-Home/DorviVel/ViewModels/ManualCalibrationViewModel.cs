@@ -3,15 +3,15 @@ using System.ComponentModel;
 using System.Threading;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
-using DorviVel.Models;
-using DorviVel.Policy;
-using DorviVel.Properties;
+using Valbetra.Dornezo.Configurator.Models;
+using Valbetra.Dornezo.Configurator.Policy;
+using Valbetra.Dornezo.Configurator.Properties;
 using Unity;
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb;
 using System.Collections.Generic;
 
-namespace DorviVel.ViewModels
+namespace Valbetra.Dornezo.Configurator.ViewModels
 {
     [Localizable(true)]
     public class ManualCalibrationViewModel : CitizenViewModel, IManualCalibrationViewModel, IRtdbDependent

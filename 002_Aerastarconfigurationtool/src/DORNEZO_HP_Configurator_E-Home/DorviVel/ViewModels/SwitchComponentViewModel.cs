@@ -1,7 +1,7 @@
 using System;
-using DorviVel.Properties;
+using Valbetra.Dornezo.Configurator.Properties;
 
-namespace DorviVel.ViewModels
+namespace Valbetra.Dornezo.Configurator.ViewModels
 {
     public class SwitchComponentViewModel : ViewModelLocal, IComponentViewModel
     {
