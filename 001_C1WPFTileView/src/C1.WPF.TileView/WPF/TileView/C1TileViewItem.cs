@@ -313,7 +313,7 @@ namespace C1.WPF.TileView
               //before update so mouse will be released before removed.
               headerMouseHelper.ReleaseMouseCapture();
               TileView.TryCaptureMouse();
-              TileView tilevw = TileView;
+              C1TileView tilevw = TileView;
 
               listForUpdate.RemoveAt(index);
               listForUpdate.Insert(dropIndex, movedataobject);
