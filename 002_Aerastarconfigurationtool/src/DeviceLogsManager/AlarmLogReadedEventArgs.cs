@@ -17,6 +17,11 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
 			get { return storage; }
 		}
 
+		public IAlarmStorage Data
+		{
+			get { return storage; }
+		}
+
 
 	}
 

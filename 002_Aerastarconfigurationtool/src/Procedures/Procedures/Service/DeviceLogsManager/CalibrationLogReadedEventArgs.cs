@@ -15,5 +15,10 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
     {
       get { return storage; }
     }
+
+    public Rtdb.Logs.ICalibrationStorage Data
+    {
+      get { return storage; }
+    }
 	}
 }
