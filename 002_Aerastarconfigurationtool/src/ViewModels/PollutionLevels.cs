@@ -3,5 +3,9 @@ namespace Valbetra.Dornezo.Configurator.ViewModels {
     /// Dirtiness degree of the filter, as the board reports it in FilterDirtinessDegree.
     /// </summary>
     public enum PollutionLevels {
+        Clean,
+        Low,
+        Medium,
+        High,
     }
 }
