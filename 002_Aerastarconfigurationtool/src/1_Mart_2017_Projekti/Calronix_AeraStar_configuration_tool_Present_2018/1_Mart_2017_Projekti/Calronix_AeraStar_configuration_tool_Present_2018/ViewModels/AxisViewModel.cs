@@ -1,5 +1,3 @@
-using Valbetra.Dornezo.Configurator.Helpers;
-
 namespace Valbetra.Dornezo.Configurator.ViewModels
 {
     public class AxisViewModel : ViewModelLocal
