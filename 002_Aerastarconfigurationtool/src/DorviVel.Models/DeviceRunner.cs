@@ -84,7 +84,8 @@ namespace Valbetra.Dornezo.Configurator.Models
                            FirmwareVersion = ReadParameter(transport, ParameterNames.FWVersion).GetFirmvareVersion(),
                            SystemType = (int)(ReadParameter(transport, ParameterNames.BrdSystemInfo) >> UnitTypeShift),
                            BoardName = RtdbDataConverter.ToUtf8String(name),
-                           Serial = SystemNumberRtdbDataHandler.ToFormatString((serialHigh << 32) | serialLow)
+                           Serial = SystemNumberRtdbDataHandler.ToFormatString((serialHigh << 32) | serialLow),
+                           CustomerId = ReadParameter(transport, ParameterNames.CustomerId)
                        };
         }
 

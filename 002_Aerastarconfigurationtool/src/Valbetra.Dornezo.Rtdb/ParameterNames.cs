@@ -291,6 +291,9 @@ namespace Valbetra.Dornezo.Rtdb
         Speed = 344,
         SealRemindTR = 345,
         SealRemindA = 346,
-        SealRemindR = 347
+        SealRemindR = 347,
+
+        // Customer the board is made for
+        CustomerId = 348
     }
 }

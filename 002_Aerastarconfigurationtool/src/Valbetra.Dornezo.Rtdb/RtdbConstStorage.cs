@@ -244,6 +244,7 @@ namespace Valbetra.Dornezo.Rtdb
             Add(new UIntRtdbConfigEntry(ParameterNames.SealRemindTR, ParameterAccess.RO, 0, uint.MaxValue));
             Add(new UIntRtdbConfigEntry(ParameterNames.SealRemindA, ParameterAccess.RO, 0, uint.MaxValue));
             Add(new UIntRtdbConfigEntry(ParameterNames.SealRemindR, ParameterAccess.RO, 0, uint.MaxValue));
+            Add(new UIntRtdbConfigEntry(ParameterNames.CustomerId, ParameterAccess.RO, 0, uint.MaxValue));
         }
 
         /// <summary>
