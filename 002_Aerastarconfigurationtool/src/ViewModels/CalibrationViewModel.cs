@@ -180,7 +180,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 {
                     if (entry != null)
                     {
-                        var state = isFirstEntry ? CalibrationState.Terminated : CalibrationState.Initial;
+                        var state = isFirstEntry ? CalibrationState.Weekly : CalibrationState.Initial;
                         isFirstEntry = true;
                         var status = (CalibrationResult)(entry.Status & 0x1);
                         var exhSpeed = entry.ExhaustSpeed;

@@ -90,7 +90,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         public override void OnReset()
         {
-            if ( systemSettings.CustomerSettings.TypeReset == SystemSettings.ResetType.Hard )
+            if ( systemSettings.CustomerSettings.TypeReset == 0 )
             {
                 base.OnReset();
                 Rh.Value = systemSettings.CustomerSettings.SetDemand.Value;

@@ -2,6 +2,7 @@ using System;
 using GalaSoft.MvvmLight;
 using System.ComponentModel;
 using System.Windows.Threading;
+using Valbetra.Dornezo.Configurator.Helpers;
 
 namespace Valbetra.Dornezo.Configurator.ViewModels
 {

@@ -1,5 +1,6 @@
 using Valbetra.Dornezo.Core.Containers;
 using System;
+using Valbetra.Dornezo.Configurator.ViewModels;
 
 namespace Valbetra.Dornezo.Configurator.Helpers
 {

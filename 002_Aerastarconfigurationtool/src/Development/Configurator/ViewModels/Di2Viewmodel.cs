@@ -15,7 +15,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         /// Initializes a new instance of the <see cref="Di2ViewModelManager"/> class.
         /// </summary>
         public Di2ViewModelManager()
-            : base(DigitalInput2Kind.Undefined,
+            : base((DigitalInput2Kind)(-1),
                 new[]
                 {
                     DigitalInput2Kind.FanStepZero, DigitalInput2Kind.FanStepOne, DigitalInput2Kind.FanStepTwo,

@@ -1,0 +1,4 @@
+namespace Valbetra.Dornezo.Configurator.ViewModels
+{
+    public delegate void InitHandler(double speedMax, double speedMin, double exSpeed, double supSpeed);
+}

@@ -1,0 +1,4 @@
+namespace Valbetra.Dornezo.Configurator.ViewModels
+{
+    public delegate void SupplyExhaustValueChangedHandler(double exhaust, double supply);
+}
