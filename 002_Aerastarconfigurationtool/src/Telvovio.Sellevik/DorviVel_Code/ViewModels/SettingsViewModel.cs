@@ -9,6 +9,7 @@ using Valbetra.Dornezo.Rtdb.Models;
 using System.Collections.Generic;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
+using Unity;
 
 namespace Valbetra.Dornezo.Configurator.ViewModels
 {
@@ -51,6 +52,58 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         private bool isCanChange;
 
         private readonly ICommand resetCmd;
+
+        public SettingsViewModel(IBoardInfoViewModal bivm)
+            : base(CitizenId.TabSettings)
+        {
+            systemSettings = InstanceManager.Container.Resolve<ISystemSettings>();
+            weekProgramEditorViewModel = InstanceManager.Container.Resolve<WeekProgramEditorViewModel>();
+
+            boardInfoViewModal = bivm;
+            networkSettingsViewModel = bivm.NetworkSettingsViewModel;
+            networkSettingsViewModel.ApplyDhcp += OnSaveRequest;
+
+            afterheatViewModel = new AfterheatSettingsViewModel();
+            houseViewModel = new HouseSettingsViewModel();
+            extOverViewModel = new ExternalOverrideSettingsViewModel();
+            bypassViewModel = new BypassSettingsViewModel();
+            autoSetpointViewModel = new AutoSetpointSettingsViewModel();
+            defrostViewModel = new DefrostSettingsViewModel();
+            nightModeViewModal = new NightModeViewModal();
+
+            houseViewModel.HousingKindChanged += boardInfoViewModal.UpdateProgramm11BySocial;
+            boardInfoViewModal.BoardTypeChanged += houseViewModel.BoardSystemHandle;
+
+            settingParts = new ObservableCollection<SettingPartViewModel>
+            {
+                new SettingPartViewModel(CitizenId.SettingWeekProg11, ResetSettingsAvailable.Allowed),
+                new SettingPartViewModel(CitizenId.SettingFilter, ResetSettingsAvailable.Allowed),
+                new SettingPartViewModel(CitizenId.SettingDateTime, ResetSettingsAvailable.Allowed),
+                afterheatViewModel,
+                new SettingPartViewModel(CitizenId.SettingTcpIp, ResetSettingsAvailable.Allowed),
+                new SettingPartViewModel(CitizenId.SettingUnitType, ResetSettingsAvailable.Allowed),
+                new SettingPartViewModel(CitizenId.SettingUnitSettings, ResetSettingsAvailable.Allowed),
+                houseViewModel,
+                bypassViewModel,
+                autoSetpointViewModel,
+                extOverViewModel,
+                new SettingPartViewModel(CitizenId.SettingFanSteps, ResetSettingsAvailable.Allowed),
+                defrostViewModel,
+                nightModeViewModal
+            };
+            CurrentSettingPart = settingParts[0];
+
+            saveCmd = new RelayCommand(OnSave, CanSave);
+            loadCmd = new RelayCommand(OnLoad, CanLoad);
+            resetCmd = new RelayCommand(OnReset, CanReset);
+
+            var ogo = new InformedObject(ApplicationEventTypes.MdiLoadFinished);
+            ogo.Informed += OnLoadFinished;
+            var org = new InformedObject(ApplicationEventTypes.MdiLoadStarted);
+            org.Informed += OnLoadStarted;
+            io = new InformedObject[] { ogo, org };
+            isCanChange = true;
+        }
 
         #region Reset
 
