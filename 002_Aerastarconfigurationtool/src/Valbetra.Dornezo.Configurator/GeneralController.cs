@@ -207,6 +207,9 @@ namespace Valbetra.Dornezo.Configurator
             confVm.MainTabViewModel.BoardInfoViewModal.ResetFilterTime +=
                     () => boardCmn.ParamsWrite(new[] { new ParameterRawData(ParameterNames.MRW_FILTER_DATE_START, RtdbDataConverter.ToRaw(1)) });
 
+            confVm.MainTabViewModel.BoardInfoViewModal.ExploitationDateTimeReset +=
+                    () => boardCmn.ParamsWrite(new[] { new ParameterRawData(ParameterNames.StartExploitationDateStamp, RtdbDataConverter.ToRaw(0u)) });
+
             #endregion
 
             #region Settings

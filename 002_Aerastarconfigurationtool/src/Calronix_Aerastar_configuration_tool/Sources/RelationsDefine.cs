@@ -38,7 +38,7 @@ namespace Valbetra.Dornezo.Configurator
             container
                 .RegisterType<ISplashView, SplashWindow>()
                 .RegisterType<IPasswordView, PasswordWindow>()
-                .RegisterType<IConfiguratorView, ConfiguratorWindow>();
+                .RegisterType<IConfiguratorView, ConfiguratorWindow>(new ContainerControlledLifetimeManager());
 
             container
                 .RegisterType<ISplashViewModel, SplashViewModel>(new ContainerControlledLifetimeManager())

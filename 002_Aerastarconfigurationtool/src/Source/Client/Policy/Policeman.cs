@@ -38,6 +38,7 @@ namespace Valbetra.Dornezo.Configurator.Policy
                 new Rule(CitizenId.TabSoftware, Roles.User),
 
                 new Rule(CitizenId.TabDataBase, Roles.Admin),
+                new Rule(CitizenId.TabDemand, Roles.Admin),
 
                 new Rule(CitizenId.TabSettings, Roles.Admin),
                 new Rule(CitizenId.TabSettings, Roles.Installer),
@@ -68,6 +69,9 @@ namespace Valbetra.Dornezo.Configurator.Policy
 
                 new Rule(CitizenId.SettingUnitSettings, Roles.Admin),
                 new Rule(CitizenId.SettingUnitSettings, Roles.Installer),
+
+                new Rule(CitizenId.SettingHouse, Roles.Admin),
+                new Rule(CitizenId.SettingHouse, Roles.Installer),
 
                 new Rule(CitizenId.SettingBypass, Roles.Admin),
                 new Rule(CitizenId.SettingBypass, Roles.Installer),
