@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Unity;
+using Unity.Lifetime;
+using Valbetra.Dornezo.Configurator.Models;
+using Valbetra.Dornezo.Configurator.Policy;
+using Valbetra.Dornezo.Configurator.ViewModels;
+using Valbetra.Dornezo.Core;
+using Valbetra.Dornezo.Rtdb;
+using Valbetra.Dornezo.Rtdb.Models;
+using Xunit;
+
+namespace DorviVel.Tests
+{
+    /// <summary>
+    /// The view models that load without WPF, joined in InstanceManager.Container as RelationsDefine joins them.
+    /// </summary>
+    [Collection("InstanceManager.Container")]
+    public class ViewModelTests
+    {
+        // SystemSettings reads its files from a Windows path: the customer's settings are handed over here
+        private sealed class CustomerSystemSettings : ISystemSettings
+        {
+            private readonly CustomerSettings customer;
+            private readonly UnitSettings[] units = { new UnitSettings { UnitId = 1, UnitName = "1" } };
+
+            public CustomerSystemSettings(CustomerSettings customer)
+            {
+                this.customer = customer;
+            }
+
+            public int CurrentUnit { get; set; }
+
+            public bool IsDemoSettings { get; set; }
+
+            public CustomerSettings CustomerSettings
+            {
+                get { return customer; }
+            }
+
+            public IEnumerable<UnitSettings> UnitsSettings
+            {
+                get { return units; }
+            }
+
+            public UnitSettings GetUnitSettings(int id)
+            {
+                return units[0];
+            }
+
+            public IEnumerable<ParameterWithRange> OpenUnitDefaultSettings(string unitName)
+            {
+                return new ParameterWithRange[0];
+            }
+
+            public ParameterRawData[] GetParameterRawData(IEnumerable<ParameterWithRange> parameterWithRanges)
+            {
+                return parameterWithRanges.Select(p => p.ParameterRawData).ToArray();
+            }
+        }
+
+        private static IPoliceman Designate(CustomerSettings customer)
+        {
+            var container = InstanceManager.Container;
+            container.RegisterType<IPoliceman, Policeman>(new ContainerControlledLifetimeManager());
+            var dataStorage = new RtdbConstStorage();
+            container.RegisterInstance(dataStorage, new ContainerControlledLifetimeManager());
+            container.RegisterInstance(new RealTimeDataBase(dataStorage), new ContainerControlledLifetimeManager());
+            container.RegisterInstance<ISystemSettings>(new CustomerSystemSettings(customer), new ContainerControlledLifetimeManager());
+            return container.Resolve<IPoliceman>();
+        }
+
+        private static RangeSettingViewModel Setting(double value, bool isEnabled)
+        {
+            return new RangeSettingViewModel { Value = value, IsEnabled = isEnabled };
+        }
+
+        [Fact]
+        public void AfterheatPartResetsToTheCustomerValuesAndWritesThemAsSetpoints()
+        {
+            Designate(new CustomerSettings
+            {
+                TypeReset = 1,
+                SupplyAirTemp = Setting(30, true),
+                ExtractAirTemp = Setting(30, true),
+                RoomTemp = Setting(30, true),
+                prmRomIdxAfterHeaterT2SetPoint = Setting(18, true),
+                prmRomIdxAfterHeaterT3SetPoint = Setting(21.6, true),
+                prmRomIdxAfterHeaterT5SetPoint = Setting(20, false)
+            });
+            var afterheat = new AfterheatSettingsViewModel();
+
+            // the reset button of the page, then its save button (SettingsViewModel.OnSave hands these to SaveRequest)
+            afterheat.OnReset();
+            var writes = afterheat.GetRtdbData().ToDictionary(p => p.Name, p => p.Data);
+
+            Assert.Equal(RtdbDataConverter.ToRaw(18), writes[ParameterNames.prmRomIdxAfterHeaterT2SetPoint]);
+            Assert.Equal(RtdbDataConverter.ToRaw(22), writes[ParameterNames.prmRomIdxAfterHeaterT3SetPoint]);
+            Assert.Equal(RtdbDataConverter.ToRaw(0), writes[ParameterNames.prmRomIdxAfterHeaterT5SetPoint]);
+        }
+
+        [Fact]
+        public void PolicemanFreesAndArrestsCitizensByRole()
+        {
+            var policeman = Designate(new CustomerSettings());
+            var demand = new DemandModeViewModel();
+            var house = new HouseSettingsViewModel();
+            var database = new DatabaseViewModel();
+
+            policeman.SetRole(Roles.Installer);
+            policeman.Raid();
+            Assert.False(demand.IsFree);
+            Assert.True(house.IsFree);
+            Assert.False(database.IsFree);
+
+            policeman.SetRole(Roles.User);
+            policeman.Raid();
+            Assert.False(house.IsFree);
+
+            policeman.SetRole(Roles.Admin);
+            policeman.Raid();
+            Assert.True(demand.IsFree);
+            Assert.True(house.IsFree);
+            Assert.True(database.IsFree);
+        }
+
+        private static DayProgramCollection MondayWithHoursInARow(WeekProgramHourState state, int hours)
+        {
+            var wp11 = DayProgramCollection.CreateDemo();
+            for (var hour = 8; hour < 8 + hours; hour++)
+            {
+                wp11[DayOfWeek.Monday][(Hours)hour] = state;
+            }
+            return wp11;
+        }
+
+        [Fact]
+        public void WeekProgramEditorWarnsFromFourHoursInARowAtSpeedZeroOrFour()
+        {
+            // as BoardInfoViewModal.UpdateWeekProgramEditorDataFromBoard hands it the program 11 read
+            var editor = new WeekProgramEditorViewModel();
+            editor.SetCurrentRawProgramFromBoard(MondayWithHoursInARow(WeekProgramHourState.FanStep4, 3));
+            Assert.False(editor.Is44Hours);
+            editor.SetCurrentRawProgramFromBoard(MondayWithHoursInARow(WeekProgramHourState.FanStep4, 4));
+            Assert.True(editor.Is44Hours);
+
+            editor = new WeekProgramEditorViewModel();
+            editor.SetCurrentRawProgramFromBoard(MondayWithHoursInARow(WeekProgramHourState.None, 4));
+            Assert.True(editor.Is04Hours);
+            Assert.False(editor.Is44Hours);
+        }
+
+        [Fact]
+        public void DatabaseSplitsReadOnlyAndWritableRowsAndWritesWithinTheRange()
+        {
+            Designate(new CustomerSettings());
+            var database = new DatabaseViewModel();
+            ParameterRawData[] written = null;
+            database.WriteRequest += prds => written = prds;
+
+            Assert.Contains(database.ReadOnlyParameters, p => p.ParamName == ParameterNames.StartExploitationDateStamp);
+            Assert.DoesNotContain(database.WritableParameters, p => p.ParamName == ParameterNames.StartExploitationDateStamp);
+            var weekProgram = database.WritableParameters.Single(p => p.ParamName == ParameterNames.Current_week_program);
+            weekProgram.IsSelected = true;
+            weekProgram.Editor = "25";
+            database.WriteCommand.Execute(null);
+
+            Assert.Equal(ParameterNames.Current_week_program, written.Single().Name);
+            Assert.Equal(RtdbDataConverter.ToRaw(10u), written.Single().Data);
+        }
+    }
+}
