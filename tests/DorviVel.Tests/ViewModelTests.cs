@@ -159,8 +159,8 @@ namespace DorviVel.Tests
             ParameterRawData[] written = null;
             database.WriteRequest += prds => written = prds;
 
-            Assert.Contains(database.ReadOnlyParameters, p => p.ParamName == ParameterNames.StartExploitationDateStamp);
-            Assert.DoesNotContain(database.WritableParameters, p => p.ParamName == ParameterNames.StartExploitationDateStamp);
+            Assert.Contains(database.ReadOnlyParameters, p => p.ParamName == ParameterNames.FWVersion);
+            Assert.DoesNotContain(database.WritableParameters, p => p.ParamName == ParameterNames.FWVersion);
             var weekProgram = database.WritableParameters.Single(p => p.ParamName == ParameterNames.Current_week_program);
             weekProgram.IsSelected = true;
             weekProgram.Editor = "25";

@@ -208,7 +208,7 @@ namespace Valbetra.Dornezo.Configurator
                     () => boardCmn.ParamsWrite(new[] { new ParameterRawData(ParameterNames.MRW_FILTER_DATE_START, RtdbDataConverter.ToRaw(1)) });
 
             confVm.MainTabViewModel.BoardInfoViewModal.ExploitationDateTimeReset +=
-                    () => boardCmn.ParamsWrite(new[] { new ParameterRawData(ParameterNames.StartExploitationDateStamp, RtdbDataConverter.ToRaw(0u)) });
+                    () => boardCmn.ParamsWrite(new[] { new ParameterRawData(ParameterNames.StartExploitationDateStamp, RtdbDataConverter.ToRaw(DateTimeConverter.ConvertToUnixTimestamp(DateTime.Now))) });
 
             #endregion
 
