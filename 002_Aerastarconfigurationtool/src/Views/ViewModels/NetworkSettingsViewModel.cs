@@ -113,7 +113,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             {
                 if (isDhcp)
                 {
-                    return dgwvm;
+                    return gwvm;
                 }
 
                 return dgwvm;
