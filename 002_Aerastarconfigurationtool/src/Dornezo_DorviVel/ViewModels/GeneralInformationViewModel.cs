@@ -89,6 +89,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             {
                 roles = value;
                 RaisePropertyChanged("Role");
+                RaisePropertyChanged("StringRole");
             }
         }
 
