@@ -7,11 +7,11 @@ namespace Valbetra.Dornezo.Core
     {
         ApplicationStarted,
         ApplicationReady,
+        SwitchedToDemo = ApplicationReady,
         ApplicationClosed,
         ChAppClosing = ApplicationClosed,
         Connect,
         Disconnect,
-        SwitchedToDemo,
         LoadStarted,
         LoadFinished,
         LoadProgressChanged,
