@@ -41,7 +41,7 @@ namespace Valbetra.Dornezo.Rtdb
         BLOCKADE_STATUS = 24,
 
         // Mode
-        CurrentBLState = 30,
+        CurrentBLState = BOARD_STAGE,
         ParameterProcTriggerComand = CurrentBLState,
         MASTER_REQUEST = 31,
         ParameterProcTrigger = MASTER_REQUEST,
@@ -212,7 +212,7 @@ namespace Valbetra.Dornezo.Rtdb
 
         // Alarms and logs
         CURRENT_BOARD_ALARM_NR = 220,
-        RamIdxAlarm1 = 221,
+        RamIdxAlarm1 = SYS_STATUS,
         ALARMlOG_APPROVE_EVENT = 222,
         LOG_ERASE = 223,
         CLR_LOG_STATES = 224,

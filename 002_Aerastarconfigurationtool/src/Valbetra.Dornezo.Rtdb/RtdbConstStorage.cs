@@ -38,8 +38,6 @@ namespace Valbetra.Dornezo.Rtdb
             Add(new UIntRtdbConfigEntry(ParameterNames.DayLightSavingTimeEnabled, ParameterAccess.RW, 0, 1));
             Add(new UIntRtdbConfigEntry(ParameterNames.WorkTime, ParameterAccess.RO, 0, uint.MaxValue));
             Add(new UIntRtdbConfigEntry(ParameterNames.StartExploitationDateStamp, ParameterAccess.RW, 0, uint.MaxValue));
-            Add(new UIntRtdbConfigEntry(ParameterNames.BOARD_STAGE, ParameterAccess.RO, 0, uint.MaxValue));
-            Add(new UIntRtdbConfigEntry(ParameterNames.SYS_STATUS, ParameterAccess.RO, 0, uint.MaxValue));
             Add(new UIntRtdbConfigEntry(ParameterNames.BLOCKADE_STATUS, ParameterAccess.RO, 0, uint.MaxValue));
 
             Add(new UIntRtdbConfigEntry(ParameterNames.CurrentBLState, ParameterAccess.RO, 0, 16));
