@@ -1,8 +1,10 @@
-// Stand-in for C1.WPF.C1Chart's C1Chart, ChartData and DataSeries: the chart holds the data and the
-// series its callers set and draws nothing of its own.
+// Stand-in for C1.WPF.C1Chart's C1Chart, ChartData and DataSeries: the chart holds the data (items, their
+// name binding and each series' value binding) and the series its callers set and draws nothing of its own.
+using System.Collections;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Markup;
 
 namespace C1.WPF.C1Chart
@@ -22,10 +24,16 @@ namespace C1.WPF.C1Chart
         {
             get { return children; }
         }
+
+        public IEnumerable ItemsSource { get; set; }
+
+        public Binding ItemNameBinding { get; set; }
     }
 
     public class DataSeries : FrameworkElement
     {
+        public Binding ValueBinding { get; set; }
+
         public double ConnectionStrokeThickness { get; set; }
 
         public double SymbolStrokeThickness { get; set; }

@@ -8,6 +8,7 @@ using C1.WPF.C1Chart;
 using C1.WPF.C1Chart.Extended;
 using System.IO;
 using System.Windows.Controls;
+using System.Windows.Data;
 
 namespace Valbetra.Dornezo.Configurator.View.Controls
 {
@@ -25,9 +26,12 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
 
         private void PlotControlDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            charData.ItemsSource = ViewModel.Chart.Points;
+            charData.ItemNameBinding = new Binding("TimeStamp");
             foreach (DataSeries ds in charData.Children)
             {
                 SeriesKind sk = (SeriesKind)ds.Tag;
+                ds.ValueBinding = new Binding(sk.ToString());
                 DataSeriesViewModel svm = ViewModel.Chart.Series[(int)sk];
                 svm.View = ds;
                 ds.MouseLeave += child_MouseLeave;
