@@ -20,30 +20,6 @@ namespace DorviVel.Tests
             return values.Select(v => new Word(v)).ToArray();
         }
 
-        // a history record: time stamp (low, high word), bypass F/R, DI1, DI2, T5, T1..T4 (tenths of a degree),
-        // pressure inputs (mV), tachometers, humidity, VOC, CO2, preheater duty cycle
-        private static int[] HistoryRecord(int timeStamp, int t1)
-        {
-            return new[] { timeStamp & 0xFFFF, timeStamp >> 16, 1, 0, 0, 1, 200, t1, 180, 216, 90, 2400, 2350, 1450, 1420, 45, 120, 650, 0 };
-        }
-
-        // HistoryParser.ParseData can't load here (its catch shows a WPF message box): its records go through
-        // ParseEntry as ParseData hands them over, behind the header (record size in words, memory offset)
-        private static HistoryStorage ParseHistory(params int[][] records)
-        {
-            var w = Words(new[] { 17, 0 }.Concat(records.SelectMany(r => r)).ToArray());
-            var parser = new HistoryParser();
-            var entries = new List<HistoryLogEntry>();
-            for (int k = 2; k < w.Length; k += 19)
-            {
-                entries.Add(parser.ParseEntry(w[k + 1].Value << 16 | w[k].Value,
-                    w[k + 2].Value, w[k + 3].Value, w[k + 4].Value, w[k + 5].Value, w[k + 6].Value, w[k + 7].Value,
-                    w[k + 8].Value, w[k + 9].Value, w[k + 10].Value, w[k + 11].Value, w[k + 12].Value, w[k + 13].Value,
-                    w[k + 14].Value, w[k + 15].Value, w[k + 16].Value, w[k + 17].Value, w[k + 18].Value));
-            }
-            return new HistoryStorage(new HistoryLogHeader(w[0].Value, w[1].Value), entries);
-        }
-
         [Fact]
         public void AlarmLogIsReadFromTheBoardsBytes()
         {
@@ -69,16 +45,26 @@ namespace DorviVel.Tests
         }
 
         [Fact]
-        public void HistoryLogIsReadFromTheBoardsWords()
+        public void HistoryLogWrittenRoundItsMemoryIsReadInTimeOrder()
         {
-            var log = ParseHistory(HistoryRecord(T0, 215), HistoryRecord(T0 + 600, -35));
+            // HistoryParser.ParseData can't load here (its catch shows a WPF message box): it hands each record's
+            // words to ParseEntry and the entries, in the order the board's memory holds them, to HistoryStorage.
+            // Words: bypass F/R, DI1, DI2, T5, T1..T4 (signed tenths of a degree), pressure inputs (mV),
+            // tachometers, humidity, VOC, CO2, preheater duty cycle
+            var parser = new HistoryParser();
+            var log = new HistoryStorage(new HistoryLogHeader(17, 0), new[]
+                {
+                    parser.ParseEntry(T0 + 1200, 1, 0, 0, 1, 200, new Word(-35).Value, 180, 216, 90, 2400, 2350, 1450, 1420, 45, 120, 690, 0),
+                    parser.ParseEntry(T0, 1, 0, 0, 1, 200, 215, 180, 216, 90, 2400, 2350, 1450, 1420, 45, 120, 650, 0),
+                    parser.ParseEntry(T0 + 600, 1, 0, 0, 1, 200, 100, 180, 216, 90, 2400, 2350, 1450, 1420, 45, 120, 670, 0)
+                });
 
-            Assert.Equal(2, log.Count);
+            Assert.Equal(new[] { T0, T0 + 600, T0 + 1200 }.Select(t => DateTimeConverter.UnixTimeStampToDateTime(t)),
+                         log.Entries.Select(e => e.TimeStamp));
+            Assert.Equal(new[] { 21.5f, 10f, -3.5f }, log.Entries.Select(e => e.RamIdxT1.Value));
+            Assert.Equal(new[] { 650u, 670u, 690u }, log.Entries.Select(e => e.HACCO2Val.Value));
             var last = log.Entries.Last();
-            Assert.Equal(DateTimeConverter.UnixTimeStampToDateTime(T0 + 600), last.TimeStamp);
-            Assert.Equal(new[] { 21.5f, -3.5f }, log.Entries.Select(e => e.RamIdxT1.Value));
             Assert.Equal(2.4f, last.HALPressIN1.Value);
-            Assert.Equal(650u, last.HACCO2Val.Value);
             Assert.Equal(1u, last.HALByp_F.Value);
         }
 
@@ -107,18 +93,6 @@ namespace DorviVel.Tests
             var alarms = new AlarmsParser().ParseData(Words(0, 0, 0, 0));
             Assert.Null(alarms.Header);
             Assert.Empty(alarms.Entries);
-        }
-
-        [Fact]
-        public void HistoryLogWrittenRoundItsMemoryIsSortedByTimeStamp()
-        {
-            var log = ParseHistory(HistoryRecord(T0 + 1200, 0), HistoryRecord(T0, 0), HistoryRecord(T0 + 600, 0));
-
-            log.SortByTimeStamp();
-
-            var times = log.Entries.Select(e => e.TimeStamp).ToArray();
-            Assert.Equal(times.OrderBy(t => t), times);
-            Assert.Equal(DateTimeConverter.UnixTimeStampToDateTime(T0), times[0]);
         }
 
         [Fact]

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 namespace Valbetra.Dornezo.Rtdb.Logs
 {
     /// <summary>
-    /// History log read from the board.
+    /// History log read from the board, its entries in order of their time stamps (a log written round the
+    /// board's memory comes in out of order).
     /// </summary>
     public class HistoryStorage : IHistoryStorage
     {
@@ -15,6 +16,7 @@ namespace Valbetra.Dornezo.Rtdb.Logs
         {
             this.header = header;
             this.entries = new List<HistoryLogEntry>(entries);
+            SortByTimeStamp();
         }
 
         public HistoryLogHeader Header
