@@ -1,9 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Resources;
 using System.Xml.Linq;
 using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Configurator.Utils;
+using Valbetra.Dornezo.Configurator.ViewModels;
+using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb;
 using Valbetra.Dornezo.Rtdb.Models;
 using Xunit;
@@ -31,6 +34,8 @@ namespace DorviVel.Tests
             var rtdb = new RealTimeDataBase(config);
             var dataManager = new DataManager(rtdb);
             dataManager.Init();
+            var fans = new CalibrationFansStatusViewModel();
+            fans.SetDepending(dataManager);
 
             // as DemoBoradCommunicator.DoWork loads it
             var storage = new DemoStorage(config);
@@ -45,6 +50,19 @@ namespace DorviVel.Tests
             Assert.Equal("Aerastar Demo", dataManager.BoardName.Value);
             Assert.Equal(BoardBusinessLogicStates.WeekProgram, dataManager.CurrentBLState.Value);
             Assert.Equal(config.DbGenerationId, rtdb.RTDBgenerateVers.Data);
+
+            // the clock as the board-info page shows it: the demo board's own date, not 1970
+            Assert.Equal(new DateTime(2017, 3, 1), ((double)dataManager.BrdDateTime.Value).UnixTimeStampToDateTime().ToUniversalTime().Date);
+            // the network page's static address (DHCP off), the fan-status panel's pressures in pascal
+            var ip = new IpAddressViewModel();
+            ip.SetValue(dataManager.DefIpAddr.Value);
+            Assert.Equal(new byte[] { 192, 168, 1, 10 }, new[] { ip.Data0, ip.Data1, ip.Data2, ip.Data3 });
+            Assert.Equal(new[] { "177", "196" }, new[] { fans.SupplyPressure, fans.ExhaustPressure });
+            // the house page's isolation choice is enabled when step 1's ratio is one of the customer's presets
+            var step1 = new FanStepViewModel(ParameterNames.FANStep1Setting, "1");
+            step1.UpdateValue(dataManager.FANStep1Setting.Value);
+            var customer = new XmlSettingsHandler().OpenCustomerSystemSettings(XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "resource", "systemSettings", "CustomerSettings.xml")));
+            Assert.Contains(customer.HousesSettings.Values, h => h.SpeedRatio == step1.SpeedRatio);
         }
 
         [Fact]

@@ -37,6 +37,8 @@ namespace DorviVel.Tests
             Assert.Equal(3, customer.prmWeek);
             Assert.Equal(TimeSpan.FromHours(22), TimeSpan.Parse(customer.prmNightModeStart));
             Assert.Equal(18.0, customer.Tmin.Value);
+            // the defrost page edits the minimum efficiency as a fraction (step 0.05, format 0.00)
+            Assert.Equal(new[] { 0.0, 1.0, 0.5 }, new[] { customer.MinEfficiency.Minimum, customer.MinEfficiency.Maximum, customer.MinEfficiency.Value });
             Assert.Equal(1000u, customer.SetpointsTable.Medium.Co2.Ppm2);
             Assert.Equal(VocSetPointKind.High, customer.SetpointsTable.High.SetPointKind);
             Assert.NotEqual(customer.HousesSettings[IsolationOfHouseKind.Good].SpeedRatio, customer.HousesSettings[IsolationOfHouseKind.Poor].SpeedRatio);
