@@ -12,7 +12,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
     {
         #region Fields
         private readonly RangeSettingViewModel rh;
-        private readonly VocSetpointViewModelManager voc;
+        private readonly CO2SetpointViewModelManager voc;
         private readonly CO2SetpointViewModelManager co2;
         private readonly ISystemSettings systemSettings;
 
@@ -32,7 +32,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             systemSettings = InstanceManager.Container.Resolve<ISystemSettings>();
             setpointsTable = systemSettings.CustomerSettings.SetpointsTable;
             rh = systemSettings.CustomerSettings.SetDemand;
-            voc = new VocSetpointViewModelManager();
+            voc = new CO2SetpointViewModelManager();
             co2 = new CO2SetpointViewModelManager();
 
             currentSetpointState = new Table.Collumn();
@@ -48,7 +48,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             get { return rh; }
         }
 
-        public VocSetpointViewModelManager Voc 
+        public CO2SetpointViewModelManager Voc 
         {
             get { return voc; }
         }
