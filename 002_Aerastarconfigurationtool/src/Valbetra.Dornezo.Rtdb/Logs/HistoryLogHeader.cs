@@ -1,28 +1,20 @@
 namespace Valbetra.Dornezo.Rtdb.Logs
 {
     /// <summary>
-    /// Head of the history log: record size in words and position in the board's memory.
+    /// Head of the history log: record size in words.
     /// </summary>
     public class HistoryLogHeader
     {
         private readonly int recordCount;
 
-        private readonly int memoryOffset;
-
         public HistoryLogHeader(int recordCount, int memoryOffset)
         {
             this.recordCount = recordCount;
-            this.memoryOffset = memoryOffset;
         }
 
         public int RecordCount
         {
             get { return recordCount; }
-        }
-
-        public int MemoryOffset
-        {
-            get { return memoryOffset; }
         }
     }
 }
