@@ -7,7 +7,7 @@ using Xunit;
 
 namespace DorviVel.Tests
 {
-    public class ReviewTests
+    public class StatusBarTests
     {
         [Fact]
         public void StatusBarShowsTheRoleSetAfterBindingAndDemoModeOnceTheSplashReportsIt()
