@@ -18,11 +18,11 @@ namespace DorviVel.Tests
     {
         private readonly RtdbConstStorage config = new RtdbConstStorage();
 
-        private static XDocument LoadShippedDemoDatabase()
+        private static XDocument LoadShippedDatabase(string name)
         {
-            // the WPF resource behind pack://application:,,,/DorviVel;component/Resource/rtdb/RtdbDemo.xml
+            // the WPF resource behind pack://application:,,,/DorviVel;component/Resource/rtdb/<name>
             var resources = new ResourceManager("DorviVel.g", typeof(DataManager).Assembly);
-            using (var stream = resources.GetStream("resource/rtdb/rtdbdemo.xml"))
+            using (var stream = resources.GetStream(("resource/rtdb/" + name).ToLowerInvariant()))
             {
                 return XDocument.Load(stream);
             }
@@ -39,7 +39,7 @@ namespace DorviVel.Tests
 
             // as DemoBoradCommunicator.DoWork loads it
             var storage = new DemoStorage(config);
-            foreach (var prd in new XmlRtdbHandler().Import(LoadShippedDemoDatabase()).Data)
+            foreach (var prd in new XmlRtdbHandler().Import(LoadShippedDatabase("RtdbDemo.xml")).Data)
                 storage.SetValue(prd);
 
             // as GeneralController.Init reads every parameter once and hands the values to the RTDB
@@ -88,6 +88,9 @@ namespace DorviVel.Tests
             var writable = handler.OnlyWritable(result, config);
             Assert.Contains(writable, p => p.Name == ParameterNames.RamIdxBypassTmin);
             Assert.DoesNotContain(writable, p => p.Name == ParameterNames.TEMPERATURE_1);
+            // the shipped demand-mode file, which DemandModeViewModel writes to the board, holds only writable parameters
+            var demandMode = handler.Import(LoadShippedDatabase("RtdbDemandModeA1.xml"));
+            Assert.Equal(demandMode.Data.Count(), handler.OnlyWritable(demandMode, config).Length);
 
             xdoc.Root.SetAttributeValue("rtdbId", config.DbGenerationId + 1);
             Assert.NotEqual(rtdb.RTDBgenerateVers.Data, handler.Import(xdoc).RtdbId);

@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Configurator.Utils;
 using Valbetra.Dornezo.Configurator.ViewModels;
-using Valbetra.Dornezo.Rtdb;
 using Xunit;
 
 namespace DorviVel.Tests
@@ -69,19 +68,6 @@ namespace DorviVel.Tests
                 }
                 Assert.All(programs[i].DayPrograms, dp => Assert.Equal(24, dp.HourProgram.Count()));
             }
-        }
-
-        [Fact]
-        public void ShippedDemandModeFileYieldsOnlyWritableParameters()
-        {
-            var storage = new RtdbConstStorage();
-            var handler = new XmlRtdbHandler();
-            var result = handler.Import(LoadShippedResource("Resource/rtdb/RtdbDemandModeA1.xml"));
-
-            var writable = handler.OnlyWritable(result, storage);
-
-            Assert.Equal(result.Data.Count(), writable.Length);
-            Assert.All(writable, p => Assert.Equal(ParameterAccess.ReadWrite, storage.GetEntry(p.Name).Access));
         }
     }
 }

@@ -5,6 +5,7 @@ using Unity;
 using Unity.Lifetime;
 using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Configurator.Policy;
+using Valbetra.Dornezo.Configurator.Properties;
 using Valbetra.Dornezo.Configurator.ViewModels;
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb;
@@ -101,24 +102,29 @@ namespace DorviVel.Tests
         }
 
         [Fact]
-        public void PolicemanFreesAndArrestsCitizensByRole()
+        public void PolicemanFreesAndArrestsCitizensByTheRoleOfTheLogin()
         {
             var policeman = Designate(new CustomerSettings());
             var demand = new DemandModeViewModel();
             var house = new HouseSettingsViewModel();
             var database = new DatabaseViewModel();
+            var accounts = new AccountManager();
 
-            policeman.SetRole(Roles.Installer);
+            Assert.Null(accounts.GetAccount(Resources.Authentication_LoginName_Admin, "wrong"));
+            Assert.Null(accounts.GetAccount(Resources.Authentication_LoginName_Installer, "<ADMIN_PASSWORD>"));
+
+            // as PasswordViewModel and SplashViewModel.StartWork hand the account's role to the policeman
+            policeman.SetRole(accounts.GetAccount(Resources.Authentication_LoginName_Installer, "<INSTALLER_PASSWORD>").Role);
             policeman.Raid();
             Assert.False(demand.IsFree);
             Assert.True(house.IsFree);
             Assert.False(database.IsFree);
 
-            policeman.SetRole(Roles.User);
+            policeman.SetRole(accounts.GetAccount(Resources.Authentication_LoginName_User, "").Role);
             policeman.Raid();
             Assert.False(house.IsFree);
 
-            policeman.SetRole(Roles.Admin);
+            policeman.SetRole(accounts.GetAccount(Resources.Authentication_LoginName_Admin, "<ADMIN_PASSWORD>").Role);
             policeman.Raid();
             Assert.True(demand.IsFree);
             Assert.True(house.IsFree);
