@@ -1,9 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Resources;
 using System.Xml.Linq;
 using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Configurator.Utils;
+using Valbetra.Dornezo.Configurator.ViewModels;
+using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb;
 using Valbetra.Dornezo.Rtdb.Models;
 using Xunit;
@@ -15,11 +18,11 @@ namespace DorviVel.Tests
     {
         private readonly RtdbConstStorage config = new RtdbConstStorage();
 
-        private static XDocument LoadShippedDemoDatabase()
+        private static XDocument LoadShippedDatabase(string name)
         {
-            // the WPF resource behind pack://application:,,,/DorviVel;component/Resource/rtdb/RtdbDemo.xml
+            // the WPF resource behind pack://application:,,,/DorviVel;component/Resource/rtdb/<name>
             var resources = new ResourceManager("DorviVel.g", typeof(DataManager).Assembly);
-            using (var stream = resources.GetStream("resource/rtdb/rtdbdemo.xml"))
+            using (var stream = resources.GetStream(("resource/rtdb/" + name).ToLowerInvariant()))
             {
                 return XDocument.Load(stream);
             }
@@ -31,10 +34,12 @@ namespace DorviVel.Tests
             var rtdb = new RealTimeDataBase(config);
             var dataManager = new DataManager(rtdb);
             dataManager.Init();
+            var fans = new CalibrationFansStatusViewModel();
+            fans.SetDepending(dataManager);
 
             // as DemoBoradCommunicator.DoWork loads it
             var storage = new DemoStorage(config);
-            foreach (var prd in new XmlRtdbHandler().Import(LoadShippedDemoDatabase()).Data)
+            foreach (var prd in new XmlRtdbHandler().Import(LoadShippedDatabase("RtdbDemo.xml")).Data)
                 storage.SetValue(prd);
 
             // as GeneralController.Init reads every parameter once and hands the values to the RTDB
@@ -45,6 +50,19 @@ namespace DorviVel.Tests
             Assert.Equal("Aerastar Demo", dataManager.BoardName.Value);
             Assert.Equal(BoardBusinessLogicStates.WeekProgram, dataManager.CurrentBLState.Value);
             Assert.Equal(config.DbGenerationId, rtdb.RTDBgenerateVers.Data);
+
+            // the clock as the board-info page shows it: the demo board's own date, not 1970
+            Assert.Equal(new DateTime(2017, 3, 1), ((double)dataManager.BrdDateTime.Value).UnixTimeStampToDateTime().ToUniversalTime().Date);
+            // the network page's static address (DHCP off), the fan-status panel's pressures in pascal
+            var ip = new IpAddressViewModel();
+            ip.SetValue(dataManager.DefIpAddr.Value);
+            Assert.Equal(new byte[] { 192, 168, 1, 10 }, new[] { ip.Data0, ip.Data1, ip.Data2, ip.Data3 });
+            Assert.Equal(new[] { "177", "196" }, new[] { fans.SupplyPressure, fans.ExhaustPressure });
+            // the house page's isolation choice is enabled when step 1's ratio is one of the customer's presets
+            var step1 = new FanStepViewModel(ParameterNames.FANStep1Setting, "1");
+            step1.UpdateValue(dataManager.FANStep1Setting.Value);
+            var customer = new XmlSettingsHandler().OpenCustomerSystemSettings(XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "resource", "systemSettings", "CustomerSettings.xml")));
+            Assert.Contains(customer.HousesSettings.Values, h => h.SpeedRatio == step1.SpeedRatio);
         }
 
         [Fact]
@@ -70,6 +88,9 @@ namespace DorviVel.Tests
             var writable = handler.OnlyWritable(result, config);
             Assert.Contains(writable, p => p.Name == ParameterNames.RamIdxBypassTmin);
             Assert.DoesNotContain(writable, p => p.Name == ParameterNames.TEMPERATURE_1);
+            // the shipped demand-mode file, which DemandModeViewModel writes to the board, holds only writable parameters
+            var demandMode = handler.Import(LoadShippedDatabase("RtdbDemandModeA1.xml"));
+            Assert.Equal(demandMode.Data.Count(), handler.OnlyWritable(demandMode, config).Length);
 
             xdoc.Root.SetAttributeValue("rtdbId", config.DbGenerationId + 1);
             Assert.NotEqual(rtdb.RTDBgenerateVers.Data, handler.Import(xdoc).RtdbId);

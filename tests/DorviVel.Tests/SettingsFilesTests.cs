@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Configurator.Utils;
 using Valbetra.Dornezo.Configurator.ViewModels;
-using Valbetra.Dornezo.Rtdb;
 using Xunit;
 
 namespace DorviVel.Tests
@@ -37,6 +36,8 @@ namespace DorviVel.Tests
             Assert.Equal(3, customer.prmWeek);
             Assert.Equal(TimeSpan.FromHours(22), TimeSpan.Parse(customer.prmNightModeStart));
             Assert.Equal(18.0, customer.Tmin.Value);
+            // the defrost page edits the minimum efficiency as a fraction (step 0.05, format 0.00)
+            Assert.Equal(new[] { 0.0, 1.0, 0.5 }, new[] { customer.MinEfficiency.Minimum, customer.MinEfficiency.Maximum, customer.MinEfficiency.Value });
             Assert.Equal(1000u, customer.SetpointsTable.Medium.Co2.Ppm2);
             Assert.Equal(VocSetPointKind.High, customer.SetpointsTable.High.SetPointKind);
             Assert.NotEqual(customer.HousesSettings[IsolationOfHouseKind.Good].SpeedRatio, customer.HousesSettings[IsolationOfHouseKind.Poor].SpeedRatio);
@@ -67,19 +68,6 @@ namespace DorviVel.Tests
                 }
                 Assert.All(programs[i].DayPrograms, dp => Assert.Equal(24, dp.HourProgram.Count()));
             }
-        }
-
-        [Fact]
-        public void ShippedDemandModeFileYieldsOnlyWritableParameters()
-        {
-            var storage = new RtdbConstStorage();
-            var handler = new XmlRtdbHandler();
-            var result = handler.Import(LoadShippedResource("Resource/rtdb/RtdbDemandModeA1.xml"));
-
-            var writable = handler.OnlyWritable(result, storage);
-
-            Assert.Equal(result.Data.Count(), writable.Length);
-            Assert.All(writable, p => Assert.Equal(ParameterAccess.ReadWrite, storage.GetEntry(p.Name).Access));
         }
     }
 }
