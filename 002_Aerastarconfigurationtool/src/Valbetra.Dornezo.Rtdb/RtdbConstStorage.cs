@@ -137,8 +137,6 @@ namespace Valbetra.Dornezo.Rtdb
             Add(new IntRtdbConfigEntry(ParameterNames.DbgIdxBypass_tminval, ParameterAccess.RW, -50, 100));
             Add(new IntRtdbConfigEntry(ParameterNames.DbgIdxBypass_tmaxval, ParameterAccess.RW, -50, 100));
             Add(new UIntRtdbConfigEntry(ParameterNames.RomIdxBypassManualTimeout, ParameterAccess.RW, 0, 0x15180));
-            Add(new UIntRtdbConfigEntry(ParameterNames.RamIdxBypassControl, ParameterAccess.RO, 0, 1));
-            Add(new UIntRtdbConfigEntry(ParameterNames.ACTUAL_BYPASS_STATUS, ParameterAccess.RO, 0, uint.MaxValue));
             Add(new UIntRtdbConfigEntry(ParameterNames.ACTUAL_BYPASS_MODE, ParameterAccess.RO, 0, uint.MaxValue));
             Add(new UIntRtdbConfigEntry(ParameterNames.TestBypass_test_state, ParameterAccess.RW, 0, 2));
             Add(new UIntRtdbConfigEntry(ParameterNames.TestBypass_timeout, ParameterAccess.RO, 0, uint.MaxValue));
