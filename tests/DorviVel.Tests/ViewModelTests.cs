@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Unity;
 using Unity.Lifetime;
+using Valbetra.Dornezo.Configurator;
 using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Configurator.Policy;
 using Valbetra.Dornezo.Configurator.ViewModels;
@@ -123,6 +124,44 @@ namespace DorviVel.Tests
             Assert.True(demand.IsFree);
             Assert.True(house.IsFree);
             Assert.True(database.IsFree);
+        }
+
+        private static void ReadBoard(RealTimeDataBase rtdb, IEnumerable<ParameterNames> names, uint raw)
+        {
+            foreach (var name in names)
+                rtdb.SetNewData(new ParameterRawData(name, new RawData(raw)));
+        }
+
+        private static object[] LiveValues(DiagramViewModel diagram, DataManager dataManager)
+        {
+            // the bypass test's view model holds a WPF Visibility: the tests tab is read at the handlers its parts read
+            return new object[]
+            {
+                diagram.T1, diagram.T2, diagram.T3, diagram.T4, diagram.T5, diagram.IsHeatRecovery, diagram.IsCo2,
+                diagram.CO2Value, diagram.Humidity, diagram.Filter, diagram.IsFilterClog, diagram.FanSpeed, diagram.Alarms,
+                dataManager.BypassActualState.Value, dataManager.BypassTestTimeout.Value,
+                dataManager.PreheaterTestTimeout.Value, dataManager.PreheaterDutyCycle.Value, dataManager.SwitchAB.Value
+            };
+        }
+
+        [Fact]
+        public void OnePollCycleBringsTheDiagramAndTheTestsTabWhatReadingEverythingBrings()
+        {
+            Designate(new CustomerSettings());
+            var rtdb = InstanceManager.Container.Resolve<RealTimeDataBase>();
+            var dataManager = new DataManager(rtdb);
+            dataManager.Init();
+            var diagram = new DiagramViewModel();
+            diagram.SetDepending(dataManager);
+            var everything = (ParameterNames[])Enum.GetValues(typeof(ParameterNames));
+
+            // GeneralController.Init reads every parameter once, then every value on the board changes and one poll cycle reads them
+            ReadBoard(rtdb, everything, 0);
+            ReadBoard(rtdb, GeneralController.GetPolledParameters(), 301);
+            var polled = LiveValues(diagram, dataManager);
+            ReadBoard(rtdb, everything, 301);
+
+            Assert.Equal(LiveValues(diagram, dataManager), polled);
         }
 
         private static DayProgramCollection MondayWithHoursInARow(WeekProgramHourState state, int hours)

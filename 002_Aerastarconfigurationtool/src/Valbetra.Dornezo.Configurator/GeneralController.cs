@@ -321,7 +321,10 @@ namespace Valbetra.Dornezo.Configurator
 
 
 
-        private void SubscribeToPoll()
+        /// <summary>
+        /// the parameters read on every poll cycle (besides those named in the setting PeriodicallyReadingParameters)
+        /// </summary>
+        internal static List<ParameterNames> GetPolledParameters()
         {
             var resPars = new List<ParameterNames> 
             { 
@@ -346,8 +349,16 @@ namespace Valbetra.Dornezo.Configurator
                 ParameterNames.ACTUAL_AFTERHEAT_STATUS,ParameterNames.ACTUAL_AFTERHEAT_MODE,
                 ParameterNames.MRW_SYSTEM_FLOW_EXHAUST_SEAL_SETPOINT_LIMIT_H,ParameterNames.MRW_SYSTEM_FLOW_SUPPLY_SEAL_SETPOINT_LIMIT_H,
                 ParameterNames.MRW_SYSTEM_FLOW_EXHAUST_SEAL_SETPOINT_LIMIT_L,ParameterNames.MRW_SYSTEM_FLOW_SUPPLY_SEAL_SETPOINT_LIMIT_L,
+                ParameterNames.RomIdxSpeedLevel, ParameterNames.FilterDirtinessDegree, ParameterNames.FilterAlarm, ParameterNames.RamIdxFilterPeriod, ParameterNames.RamIdxFilterTime,
+                ParameterNames.TestBypass_timeout, ParameterNames.SwitchAB, ParameterNames.HALRight, ParameterNames.RamPreheaterTestTimeout,
                 ParameterNames.ACTUAL_NIGHT_MODE_MODE, 
                 ParameterNames.SUMMER_NIGHT_MODE_FUNCT_STATUS };
+            return resPars;
+        }
+
+        private void SubscribeToPoll()
+        {
+            var resPars = GetPolledParameters();
 
             string s = Settings.Default.PeriodicallyReadingParameters;
             foreach (var item in s.Split(';'))
