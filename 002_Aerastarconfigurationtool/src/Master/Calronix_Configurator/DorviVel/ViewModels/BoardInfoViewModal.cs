@@ -319,7 +319,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 }
                 catch
                 {
-                    CustomMessageBox.Show( "Incorrect format of serial number", "Error",
+                    CustomMessageBox.Show( Resources.BoardInfo_SerialNumberFormatErrorMessage, Resources.ErrorMessageDialogTitel,
                              MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
             }
