@@ -30,7 +30,7 @@ namespace DorviVel.Tests
                 Assert.True(wanted.SequenceEqual(found), key);
             }
 
-            // the program asks for de-DE (the splash) or de (the setting's default): both read German
+            // the program runs in the culture the user chose or the setting names (de, en), or a specific one (de-DE, en-US)
             Assert.Equal("Fehler", Resources.ResourceManager.GetString("ErrorMessageDialogTitel", new CultureInfo("de-DE")));
             Assert.Equal("Error", Resources.ResourceManager.GetString("ErrorMessageDialogTitel", new CultureInfo("en-US")));
         }
