@@ -36,7 +36,8 @@ namespace GalaSoft.MvvmLight.Command
 
         public void Execute(object parameter)
         {
-            execute();
+            if (CanExecute(parameter))
+                execute();
         }
     }
 }

@@ -36,7 +36,8 @@ namespace GalaSoft.MvvmLight.Command
 
         public void Execute(object parameter)
         {
-            execute(Cast(parameter));
+            if (CanExecute(parameter))
+                execute(Cast(parameter));
         }
 
         private static T Cast(object parameter)
