@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Configurator.ViewModels;
@@ -31,6 +32,26 @@ namespace DorviVel.Tests
             editor.SetSpeedCommand.Execute(WeekProgramHourState.None);
 
             Assert.All(editor.HoursVm, h => Assert.Equal(WeekProgramHourState.FanStep3, h.HourState));
+        }
+
+        [Fact]
+        public void HourGridIsToldOfEachHourStateOnReloadAndReset()
+        {
+            var editor = EditorWithProgramFromBoard();
+            var monday8 = editor.HoursVm.Single(h => h.DayOfWeek == DayOfWeek.Monday && h.HourKind == Hours.Hour8);
+            var changed = new List<string>();
+            monday8.PropertyChanged += (sender, args) => changed.Add(args.PropertyName);
+
+            var program = DayProgramCollection.CreateDemo();
+            program[DayOfWeek.Monday][Hours.Hour8] = WeekProgramHourState.FanStep1;
+            editor.SetCurrentRawProgramFromBoard(program);
+            Assert.Equal(WeekProgramHourState.FanStep1, monday8.HourState);
+            Assert.Contains("HourState", changed);
+
+            changed.Clear();
+            editor.ResetWeekProgram();
+            Assert.Equal(WeekProgramHourState.FanStep3, monday8.HourState);
+            Assert.Contains("HourState", changed);
         }
     }
 }

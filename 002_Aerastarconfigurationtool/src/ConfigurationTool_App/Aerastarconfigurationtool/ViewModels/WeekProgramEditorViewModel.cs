@@ -539,6 +539,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             RaisePropertyChanged("FanStep4");
             RaisePropertyChanged("IsDemand");
             RaisePropertyChanged("IsIncorrect");
+            RaisePropertyChanged("HourState");
         }
     }
 }
