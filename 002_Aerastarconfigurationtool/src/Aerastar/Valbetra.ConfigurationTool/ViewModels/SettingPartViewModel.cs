@@ -68,6 +68,8 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                     return Resources.SettingsTab_Parts_DefrostTitle;
                 case CitizenId.SettingNightMode:
                     return Resources.SettingsTab_Parts_NightModeTitle;
+                case CitizenId.SettingHouse:
+                    return Resources.SettingsTab_Parts_HouseTitle;
             }
 
             LogManager.GetCurrentClassLogger().Warn("Title of settings part not support.");

@@ -153,7 +153,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             var b = obj.Value != HousingKind.Social;
             IsSocial = !b;
             RaisePropertyChanged("IsSocial");
-            FANStep0Setting.IsEnabled = b;
+            FANStep0Setting.IsEnabled = !b;
             OnHousingChanged(obj.Value);
         }
 
