@@ -56,7 +56,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         private void OpenHelp()
         {
-            Process.Start(new ProcessStartInfo(Properties.Settings.Default.HelpUri));
+            Process.Start(new ProcessStartInfo(Properties.Settings.Default.HelpUri) { UseShellExecute = true });
         }
     }
 }
