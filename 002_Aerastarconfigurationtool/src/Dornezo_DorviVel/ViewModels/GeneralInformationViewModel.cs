@@ -229,6 +229,8 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         public void SetDepending(DataManager dataManager)
         {
             AttachHandlers(dataManager.CurrentBLState, dataManager.BoardSerNum);
+            if (dataManager.AppInfo.Mode == AppWorkMode.Board)
+                dataManager.BoardName.Changed += () => BoardName = dataManager.BoardName.Value;
         }
 
         public IEnumerable<ParameterNames> GetDependending()
