@@ -162,6 +162,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 return;
             }
             systemSettings.CurrentUnit = dev.SystemType;
+            SystemNumberRtdbDataHandler.CustomerID = dev.CustomerId;
 
 
             var constRtdb = InstanceManager.Container.Resolve<RtdbConstStorage>();
@@ -218,6 +219,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             if (res.HasValue && res.Value)
             {
                 systemSettings.IsDemoSettings = true; 
+                SystemNumberRtdbDataHandler.CustomerID = (uint)systemSettings.CustomerSettings.CustomerId;
                 Account curAcc = pwd.GetAccont();
                 StartWork(AppWorkMode.Demo, curAcc, null);
             }
