@@ -14,7 +14,7 @@ using Xunit;
 namespace DorviVel.Tests
 {
     /// <summary>
-    /// The house settings page, joined in InstanceManager.Container as RelationsDefine joins them.
+    /// The house settings page and the preheater test page, joined in InstanceManager.Container as RelationsDefine joins them.
     /// </summary>
     [Collection("InstanceManager.Container")]
     public class HouseAndPreheaterPagesTests
@@ -89,6 +89,34 @@ namespace DorviVel.Tests
             Assert.Equal(RtdbDataConverter.ToRaw(0), writes[ParameterNames.FANStep0Setting]);
 
             Assert.Equal(Resources.SettingsTab_Parts_HouseTitle.ToUpper(), house.Title);
+        }
+
+        [Fact]
+        public void DatabaseTabWritesBackThePreheaterTestValuesUnclamped()
+        {
+            var rtdb = Designate();
+            var preheater = new PreheatTestViewModel();
+            var database = new DatabaseViewModel();
+            var tests = new List<ParameterRawData>();
+            preheater.SetTestType += prds => tests.AddRange(prds);
+            ParameterRawData[] written = null;
+            database.WriteRequest += prds => written = prds;
+
+            preheater.ZeroPreheaterCommand.Execute(null);
+            preheater.MaxPreheaterCommand.Execute(null);
+            preheater.EndPreheaterTestCommand.Execute(null);
+            Assert.Equal(3, tests.Count);
+
+            // the board reports each test value back; the user writes the shown value again from the database tab
+            var row = database.WritableParameters.Single(p => p.ParamName == ParameterNames.MP_B0_TEST_LMT_T2);
+            row.IsSelected = true;
+            foreach (var test in tests)
+            {
+                rtdb.SetNewData(test);
+                row.Editor = row.Value;
+                database.WriteCommand.Execute(null);
+                Assert.Equal(test.Data, written.Single().Data);
+            }
         }
     }
 }

@@ -146,7 +146,7 @@ namespace Valbetra.Dornezo.Rtdb
             Add(new UIntRtdbConfigEntry(ParameterNames.TestBypass_heaters_permissible_state, ParameterAccess.RO, 0, 1));
             Add(new UIntRtdbConfigEntry(ParameterNames.NeedInverseBypassState, ParameterAccess.RO, 0, 1));
 
-            Add(new UIntRtdbConfigEntry(ParameterNames.MP_B0_TEST_LMT_T2, ParameterAccess.RW, 0, 2));
+            Add(new UIntRtdbConfigEntry(ParameterNames.MP_B0_TEST_LMT_T2, ParameterAccess.RW, 0, 101));
             Add(new UIntRtdbConfigEntry(ParameterNames.RamPreheaterTestTimeout, ParameterAccess.RO, 0, uint.MaxValue));
             Add(new UIntRtdbConfigEntry(ParameterNames.CURRENT_PREHEATER_POWER, ParameterAccess.RO, 0, 100));
             Add(new UIntRtdbConfigEntry(ParameterNames.ACTUAL_PREHEATER_STATUS, ParameterAccess.RO, 0, uint.MaxValue));
