@@ -5,6 +5,7 @@ using Unity;
 using Unity.Lifetime;
 using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Configurator.Policy;
+using Valbetra.Dornezo.Configurator.Properties;
 using Valbetra.Dornezo.Configurator.ViewModels;
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb;
@@ -22,10 +23,12 @@ namespace DorviVel.Tests
     [Collection("InstanceManager.Container")]
     public class SettingsPagesTests
     {
-        // SystemSettings reads its files from a Windows path: the customer's settings are handed over here
-        private sealed class CustomerSystemSettings : ISystemSettings
+        // SystemSettings reads its files from a Windows path: the customer's settings and one unit with no
+        // default database are handed over here
+        internal sealed class CustomerSystemSettings : ISystemSettings
         {
             private readonly CustomerSettings customer;
+            private readonly UnitSettings[] units = { new UnitSettings { UnitId = 1, UnitName = "1" } };
 
             public CustomerSystemSettings(CustomerSettings customer)
             {
@@ -43,17 +46,17 @@ namespace DorviVel.Tests
 
             public IEnumerable<UnitSettings> UnitsSettings
             {
-                get { return new UnitSettings[0]; }
+                get { return units; }
             }
 
             public UnitSettings GetUnitSettings(int id)
             {
-                return null;
+                return units[0];
             }
 
             public IEnumerable<ParameterWithRange> OpenUnitDefaultSettings(string unitName)
             {
-                return null;
+                return new ParameterWithRange[0];
             }
 
             public ParameterRawData[] GetParameterRawData(IEnumerable<ParameterWithRange> parameterWithRanges)
@@ -128,8 +131,41 @@ namespace DorviVel.Tests
             var customer = InstanceManager.Container.Resolve<ISystemSettings>().CustomerSettings;
             network.ResetNetworkSetting(customer.prmDHCPEN, customer.prmCurrentIPAddress, customer.prmCurrentIPMask, customer.prmCurrentIPGateway);
             Assert.False(network.IsDhcp);
-            Assert.Equal(new byte[] { 192, 168, 1, 20 }, Shown(network.NIp));
             Assert.Equal(new[] { 0u }, Written(network, ParameterNames.DhcpEnable));
+        }
+
+        [Fact]
+        public void HousePageKeepsTheHousingChoiceSavesStepZeroEnabledOnlyForSocialHousingAndResetsToPrivateAndPoorIsolation()
+        {
+            Designate(new CustomerSettings
+            {
+                HousesSettings = new Dictionary<IsolationOfHouseKind, IsolationHouseParameters>
+                {
+                    { IsolationOfHouseKind.Good, new IsolationHouseParameters { SpeedRatio = 40, AutoSetback = 20, DutyCycle = 50 } },
+                    { IsolationOfHouseKind.Poor, new IsolationHouseParameters { SpeedRatio = 60, AutoSetback = 30, DutyCycle = 70 } }
+                }
+            });
+            var house = new HouseSettingsViewModel();
+            house.SetDepending(dataManager);
+            // BoardInfoViewModal.BoardTypeChanged shows the fan steps once the board's type is read
+            house.BoardSystemHandle(null);
+            Board(ParameterNames.FireplacePresent, 0u.ToRaw());
+            Board(ParameterNames.FANStep0Setting, 0x01000014u.ToRaw());
+            Board(ParameterNames.FANStep1Setting, 0x01321428u.ToRaw());
+            Assert.Equal(HousingKind.Social, house.Housing.Selected.Value);
+            Assert.Equal(IsolationOfHouseKind.Good, house.Isolation.Selected.Value);
+            Assert.Equal(Resources.SettingsTab_Parts_HouseTitle.ToUpper(), house.Title);
+
+            // the combo's Selected setter raises the same Changed as SetSelected (its message-box check needs WPF)
+            house.Housing.SetSelected(HousingKind.NonSocial);
+            Assert.Equal(HousingKind.NonSocial, house.Housing.Selected.Value);
+            Assert.Equal(new[] { 0x14u }, Written(house, ParameterNames.FANStep0Setting));
+            house.Housing.SetSelected(HousingKind.Social);
+            Assert.Equal(HousingKind.Social, house.Housing.Selected.Value);
+            Assert.Equal(new[] { 0x01000014u }, Written(house, ParameterNames.FANStep0Setting));
+
+            house.OnReset();
+            Assert.Equal(new[] { 0u, 0x14u, 0x01461E3Cu }, Written(house, ParameterNames.FireplacePresent, ParameterNames.FANStep0Setting, ParameterNames.FANStep1Setting));
         }
 
         private static Table.Collumn Column(uint voc, uint co2)

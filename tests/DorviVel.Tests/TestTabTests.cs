@@ -19,10 +19,15 @@ namespace DorviVel.Tests
     public class TestTabTests
     {
         [Fact]
-        public void PreheaterTestWritesItsPowerStepsAndShowsTheDutyCycleAndTheSupplyTemperature()
+        public void PreheaterTestWritesItsPowerStepsWithinTheirRangeAndShowsTheDutyCycleAndTheSupplyTemperature()
         {
-            InstanceManager.Container.RegisterType<IPoliceman, Policeman>(new ContainerControlledLifetimeManager());
-            var rtdb = new RealTimeDataBase(new RtdbConstStorage());
+            var container = InstanceManager.Container;
+            container.RegisterType<IPoliceman, Policeman>(new ContainerControlledLifetimeManager());
+            var dataStorage = new RtdbConstStorage();
+            var rtdb = new RealTimeDataBase(dataStorage);
+            container.RegisterInstance(dataStorage, new ContainerControlledLifetimeManager());
+            container.RegisterInstance(rtdb, new ContainerControlledLifetimeManager());
+            container.RegisterInstance<ISystemSettings>(new SettingsPagesTests.CustomerSystemSettings(new CustomerSettings()), new ContainerControlledLifetimeManager());
             var dataManager = new DataManager(rtdb);
             dataManager.Init();
             var preheat = new PreheatTestViewModel();
@@ -37,6 +42,20 @@ namespace DorviVel.Tests
 
             Assert.All(written, p => Assert.Equal(ParameterNames.MP_B0_TEST_LMT_T2, p.Name));
             Assert.Equal(new[] { 1u, 101u, 0u }, written.Select(p => p.Data.RawValue));
+
+            // the board reports each test value back; written again from the database tab, it is not clamped
+            var database = new DatabaseViewModel();
+            ParameterRawData[] rewritten = null;
+            database.WriteRequest += prds => rewritten = prds;
+            var row = database.WritableParameters.Single(p => p.ParamName == ParameterNames.MP_B0_TEST_LMT_T2);
+            row.IsSelected = true;
+            foreach (var test in written)
+            {
+                rtdb.SetNewData(test);
+                row.Editor = row.Value;
+                database.WriteCommand.Execute(null);
+                Assert.Equal(test.Data, rewritten.Single().Data);
+            }
 
             rtdb.SetNewData(new ParameterRawData(ParameterNames.CURRENT_PREHEATER_POWER, 45u.ToRaw()));
             rtdb.SetNewData(new ParameterRawData(ParameterNames.TEMPERATURE_2, 18.2f.ToRaw()));
