@@ -23,48 +23,6 @@ namespace DorviVel.Tests
     [Collection("InstanceManager.Container")]
     public class SettingsPagesTests
     {
-        // SystemSettings reads its files from a Windows path: the customer's settings and one unit with no
-        // default database are handed over here
-        internal sealed class CustomerSystemSettings : ISystemSettings
-        {
-            private readonly CustomerSettings customer;
-            private readonly UnitSettings[] units = { new UnitSettings { UnitId = 1, UnitName = "1" } };
-
-            public CustomerSystemSettings(CustomerSettings customer)
-            {
-                this.customer = customer;
-            }
-
-            public int CurrentUnit { get; set; }
-
-            public bool IsDemoSettings { get; set; }
-
-            public CustomerSettings CustomerSettings
-            {
-                get { return customer; }
-            }
-
-            public IEnumerable<UnitSettings> UnitsSettings
-            {
-                get { return units; }
-            }
-
-            public UnitSettings GetUnitSettings(int id)
-            {
-                return units[0];
-            }
-
-            public IEnumerable<ParameterWithRange> OpenUnitDefaultSettings(string unitName)
-            {
-                return new ParameterWithRange[0];
-            }
-
-            public ParameterRawData[] GetParameterRawData(IEnumerable<ParameterWithRange> parameterWithRanges)
-            {
-                return null;
-            }
-        }
-
         private readonly RealTimeDataBase rtdb = new RealTimeDataBase(new RtdbConstStorage());
 
         private readonly DataManager dataManager;

@@ -27,7 +27,7 @@ namespace DorviVel.Tests
             var rtdb = new RealTimeDataBase(dataStorage);
             container.RegisterInstance(dataStorage, new ContainerControlledLifetimeManager());
             container.RegisterInstance(rtdb, new ContainerControlledLifetimeManager());
-            container.RegisterInstance<ISystemSettings>(new SettingsPagesTests.CustomerSystemSettings(new CustomerSettings()), new ContainerControlledLifetimeManager());
+            container.RegisterInstance<ISystemSettings>(new CustomerSystemSettings(new CustomerSettings()), new ContainerControlledLifetimeManager());
             var dataManager = new DataManager(rtdb);
             dataManager.Init();
             var preheat = new PreheatTestViewModel();
