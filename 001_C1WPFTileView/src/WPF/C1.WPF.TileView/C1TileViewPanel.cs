@@ -45,7 +45,7 @@ namespace C1.WPF.TileView
 							}
 							else
 							{
-								SetOffset(_firstVisibleItemRank - tileView.Rows);
+								SetOffset(_firstVisibleItemRank - ComputedRows);
 							}
 							break;
 						}
@@ -62,7 +62,7 @@ namespace C1.WPF.TileView
 							}
 							else
 							{
-								SetOffset(_firstVisibleItemRank + tileView.Rows);
+								SetOffset(_firstVisibleItemRank + ComputedRows);
 							}
 							break;
 						}
@@ -104,7 +104,6 @@ namespace C1.WPF.TileView
 		{
 			C1TileView tileView = this.GetItemsOwner();
 			tileView.Panel = this;
-			var orientation = CalculatedDock.GetOrientation();
 			CalculatedDock = tileView.MinimizedItemsPosition;
 
 			if (tileView.MaximizedItem == null)
@@ -118,6 +117,7 @@ namespace C1.WPF.TileView
 					CalculatedDock = Dock.Bottom;
 				}
 			}
+			var orientation = CalculatedDock.GetOrientation();
 
 			scrollBar.SetBinding(ScrollBar.StyleProperty, new Binding().From<C1TileView>(tileView, x => x.ScrollBarStyle));
 			scrollBar.SetBinding(ScrollBar.BackgroundProperty, new Binding().From<C1TileView>(tileView, x => x.Background));
@@ -254,7 +254,7 @@ namespace C1.WPF.TileView
 
 				// Stage 3 - 
 				// Measure all visible children.
-				lastItemRank = _firstVisibleItemRank + ViewportSize;
+				lastItemRank = _firstVisibleItemRank + ViewportSize - 1;
 				if (lastItemRank >= tileView.Items.Count)
 				{
 					lastItemRank = tileView.Items.Count - 1;

@@ -224,11 +224,21 @@ namespace C1.WPF.TileView
       };
       headerMouseHelper.MouseDragStart += delegate
       {
+        if (TileView == null)
+        {
+          return;
+        }
+
         int index = TileView.IndexFromTileViewItem(this);
         TileView.GrabbedIndex = index;
       };
       headerMouseHelper.MouseDragEnd += delegate
       {
+        if (TileView == null)
+        {
+          return;
+        }
+
         TileView.GrabbedIndex = -1;
       };
       headerMouseHelper.MouseDragMove += delegate(object s, MouseDragEventArgs e)
