@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading;
+using Ektos.Communication.Core;
 using Ektos.Communication.Modbus.DataTypes;
 using Valbetra.Dornezo.Configurator.DeviceLogsManager;
 using Valbetra.Dornezo.Configurator.Utils;
@@ -20,11 +23,38 @@ namespace DorviVel.Tests
             return values.Select(v => new Word(v)).ToArray();
         }
 
+        // two bytes a register, low byte first
+        private static Word[] WordsOfBytes(List<byte> bytes)
+        {
+            var words = new Word[bytes.Count / 2];
+            for (int i = 0; i < words.Length; i++)
+                words[i] = new Word(bytes[2 * i] | bytes[2 * i + 1] << 8);
+            return words;
+        }
+
+        // a board unplugged from its port: every send fails
+        private sealed class UnpluggedTransport : ITransport
+        {
+            public bool IsConnected
+            {
+                get { return true; }
+            }
+
+            public void Connect()
+            {
+            }
+
+            public byte[] Send(byte[] request)
+            {
+                throw new IOException("The port is closed.");
+            }
+        }
+
         [Fact]
         public void AlarmLogIsReadFromTheBoardsBytes()
         {
             // bytes as the board stores them: active and all alarms (32 bits each), then per alarm a 32-bit
-            // time stamp and a code (bits 0-3 the alarm, bit 4 set = active); two bytes a register, low byte first
+            // time stamp and a code (bits 0-3 the alarm, bit 4 set = active)
             var bytes = new List<byte>();
             bytes.AddRange(BitConverter.GetBytes(2));
             bytes.AddRange(BitConverter.GetBytes(2));
@@ -32,16 +62,53 @@ namespace DorviVel.Tests
             bytes.Add(0x11);
             bytes.AddRange(BitConverter.GetBytes(T0 - Day));
             bytes.Add(0x04);
-            var words = new Word[bytes.Count / 2];
-            for (int i = 0; i < words.Length; i++)
-                words[i] = new Word(bytes[2 * i] | bytes[2 * i + 1] << 8);
 
-            var log = new AlarmsParser().ParseData(words);
+            var log = new AlarmsParser().ParseData(WordsOfBytes(bytes));
 
             Assert.Equal(2, log.Header.ActiveErrors);
             Assert.Equal(new[] { AlarmId.Error1, AlarmId.Error4 }, log.Entries.Select(e => e.Id));
             Assert.Equal(new[] { true, false }, log.Entries.Select(e => e.Acknowledge));
             Assert.Equal(DateTimeConverter.UnixTimeStampToDateTime(T0 - Day), log.Entries.Last().TimeStamp);
+
+            // a full log (100 alarms) fills the whole memory: every record is read, the last ones first
+            bytes.Clear();
+            bytes.AddRange(BitConverter.GetBytes(1));
+            bytes.AddRange(BitConverter.GetBytes(100));
+            for (int code = 2; code <= 4; code++)
+            {
+                bytes.AddRange(BitConverter.GetBytes(T0 + code));
+                bytes.Add((byte)code);
+            }
+            bytes.Add(0);
+
+            log = new AlarmsParser().ParseData(WordsOfBytes(bytes));
+
+            Assert.Equal(new[] { AlarmId.Error4, AlarmId.Error2, AlarmId.Error3 }, log.Entries.Select(e => e.Id));
+        }
+
+        [Fact]
+        public void LogReadOfAnUnpluggedBoardEndsWithNoLogAndAReadStoppedBeforeItRunsIsDropped()
+        {
+            var logs = new LogsManager(new UnpluggedTransport());
+            var readed = new ManualResetEventSlim();
+            AlarmLogReadedEventArgs alarms = null;
+            logs.AlarmLogReaded += (sender, args) =>
+            {
+                alarms = args;
+                readed.Set();
+            };
+
+            Assert.Equal(LogReadRequestResult.Accepted, logs.StartReadAlarms());
+            logs.Stop();
+            Assert.Equal(LogReadRequestResult.Accepted, logs.StartReadHistory());
+            logs.Stop();
+            Assert.Equal(LogReadRequestResult.Accepted, logs.StartReadCalibration());
+            logs.Stop();
+            Assert.False(readed.Wait(500));
+
+            Assert.Equal(LogReadRequestResult.Accepted, logs.StartReadAlarms());
+            Assert.True(readed.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Null(alarms.Storage);
         }
 
         [Fact]

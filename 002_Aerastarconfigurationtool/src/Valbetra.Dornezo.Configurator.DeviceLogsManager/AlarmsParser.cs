@@ -28,15 +28,15 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager {
                     Array.Copy(BitConverter.GetBytes((ushort) inputBuffer[i]), 0, data, i*2, 2);
                 }
                 int position = 0;
-                int activeErrors = (int) inputBuffer[position] + (((int) inputBuffer[position+1])*0xFFFF);
+                int activeErrors = (int) inputBuffer[position] + (((int) inputBuffer[position+1])*0x10000);
                 position += 2;
-                int allErrors = (int) inputBuffer[position] + (((int) inputBuffer[position+1])*0xFFFF);
+                int allErrors = (int) inputBuffer[position] + (((int) inputBuffer[position+1])*0x10000);
                 position = 8;
                 if (allErrors != 0){
                     if (allErrors==100){
                         int count = (data.Length-8)/5;
                         entryies = new AlarmLogEntry[count];
-                        for (int i = activeErrors+1; i < count; i++){
+                        for (int i = activeErrors; i < count; i++){
                             int dt = BitConverter.ToInt32(data, position);
                             position+=4;
                             entryies[i] = ParseEntry(dt, data[position++]);

@@ -360,6 +360,7 @@ namespace Valbetra.Dornezo.Configurator.Utils
             if (!ptc.IsReady())
                 return;
 
+            bool isAllReaded = true;
             for (int i = 0; i < monitoringParameters.Length; i++)
             {
                 var pn = monitoringParameters[i];
@@ -388,13 +389,20 @@ namespace Valbetra.Dornezo.Configurator.Utils
                         monitoringDataBuffer[i] = new RawData(float0Value, toDouble);
                     }
                     else
+                    {
+                        isAllReaded = false;
                         logger.Warn("Board ansver parsing error.", res.Exception);
+                    }
                 }
                 catch (Exception ex)
                 {
+                    isAllReaded = false;
                     logger.Error("Board ansver parsing error.", ex);
                 }
             }
+
+            if (!isAllReaded)
+                return;
 
             var ds0 = monitoringDataBuffer[0].Low; //DOWN
             var ds1 = monitoringDataBuffer[0].High << 16; //UP

@@ -130,6 +130,13 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
                         catch (Exception exept)
                         {
                             logger.WarnException("Crash during read! errorCount : " + errorCount + exept.Message, exept);
+                            errorCount++;
+                            if (errorCount >= 5)
+                            {
+                                raed = false;
+                                fileFailed = true;
+                                break;
+                            }
                         }
                     }
                     if (fileFailed)

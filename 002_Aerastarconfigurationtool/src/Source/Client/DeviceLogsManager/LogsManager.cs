@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using Ektos.Communication.Core;
 using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Rtdb.Logs;
 
@@ -15,16 +16,19 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
         private bool isReading;
         private Timer timer;
 
-        public LogsManager(IDeviceRunner device)
+        public LogsManager(ITransport device)
         {
             if (device == null)
                 throw new ArgumentNullException("device");
 
             historyReader = new HistoryReader();
+            historyReader.SetDevice(device);
 
             alarmsReader = new AlarmsReader();
+            alarmsReader.SetDevice(device);
 
             calibrReader = new CalibrationReader();
+            calibrReader.SetDevice(device);
 
             isReading = false;
         }
@@ -76,7 +80,7 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
 
         private void ReadAlarmsFromDevice(object data)
         {
-            timer.Dispose();
+            if (timer != null) timer.Dispose();
             if (isReading)
             {
                 var progressMaster = new ProgressMaster();
@@ -96,7 +100,7 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
 
         private void ReadHistoryFromDevice(object data)
         {
-            timer.Dispose();
+            if (timer != null) timer.Dispose();
             if (isReading)
             {
                 var progressMaster = new ProgressMaster();
@@ -117,7 +121,7 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
 
         private void ReadCalibrationFromDevice(object data)
         {
-            timer.Dispose();
+            if (timer != null) timer.Dispose();
             if (isReading)
             {
                 var progressMaster = new ProgressMaster();
@@ -163,6 +167,7 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
         public void Stop()
         {
             isReading = false;
+            if (timer != null) timer.Dispose();
             timer = null;
         }
     }
