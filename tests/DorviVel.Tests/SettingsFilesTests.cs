@@ -42,12 +42,21 @@ namespace DorviVel.Tests
             Assert.Equal(VocSetPointKind.High, customer.SetpointsTable.High.SetPointKind);
             Assert.NotEqual(customer.HousesSettings[IsolationOfHouseKind.Good].SpeedRatio, customer.HousesSettings[IsolationOfHouseKind.Poor].SpeedRatio);
 
+            // the document the handler writes opens again with the values it was written from
+            var written = handler.OpenCustomerSystemSettings(handler.CreateCustomerSystemSettings(customer));
+            Assert.Equal(new[] { 0.5, 24.0, 18.0 }, new[] { written.MinEfficiency.Value, written.Tmax.Value, written.prmRomIdxAfterHeaterT2SetPoint.Value });
+            Assert.Equal(new[] { false, true }, new[] { written.RoomTemp.IsEnabled, written.IsPreheaterInclude });
+            Assert.Equal(customer.prmNightModeStart, written.prmNightModeStart);
+
             var units = Directory.GetFiles(SystemSettingsFolder, "Unit_*.xml").Select(f => handler.OpenUnitSettings(XDocument.Load(f))).ToArray();
             Assert.Contains(units, u => u.UnitId == 1);
             foreach (var unit in units)
             {
                 Assert.True(File.Exists(Path.Combine(SystemSettingsFolder, string.Format("DefaultRtdb_{0}.xml", unit.UnitName))), unit.UnitName);
                 Assert.True(unit.SystemFlowPressureDropTable.Fan1.Max.Flow > unit.SystemFlowPressureDropTable.Fan1.Min.Flow);
+                var writtenUnit = handler.OpenUnitSettings(handler.CreateUnitSettings(unit));
+                Assert.Equal(new[] { unit.CalibFlowLow, unit.CalibFlowHigh }, new[] { writtenUnit.CalibFlowLow, writtenUnit.CalibFlowHigh });
+                Assert.Equal(unit.SupplyFlowImbalance.Minimum, writtenUnit.SupplyFlowImbalance.Minimum);
             }
         }
 

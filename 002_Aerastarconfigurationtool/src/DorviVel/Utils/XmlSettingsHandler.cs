@@ -22,6 +22,11 @@ namespace Valbetra.Dornezo.Configurator.Utils
             unitRoot.Add(new XAttribute("id", unitSettings.UnitId));
             unitRoot.Add(new XAttribute("name", unitSettings.UnitName));
 
+            XElement calibFlow = new XElement("calibFlow");
+            calibFlow.Add(new XAttribute("low", unitSettings.CalibFlowLow));
+            calibFlow.Add(new XAttribute("high", unitSettings.CalibFlowHigh));
+            unitRoot.Add(calibFlow);
+
             var imageElem = new XElement("images");
 
             var imageBLeftSwitchElem = new XElement("bLeft");
@@ -47,6 +52,8 @@ namespace Valbetra.Dornezo.Configurator.Utils
             configFlow.Add(new XAttribute("max", unitSettings.ConfigarationFlowTable.Max));
             configFlow.Add(new XAttribute("val", unitSettings.ConfigarationFlowTable.Val));
             unitRoot.Add(configFlow);
+
+            unitRoot.Add(CreateRangeElement("flowImbalance", unitSettings.SupplyFlowImbalance, false));
 
             //System flow/presure drop
             XElement flowPresDropElem = new XElement("flowPresDrop");
@@ -232,10 +239,87 @@ namespace Valbetra.Dornezo.Configurator.Utils
 
             customerSystemSettingsRoot.Add(houseIsolationElem);
 
+            XElement defrostElem = new XElement("defrost");
+            defrostElem.Add(CreateRangeElement("outdorTemp", customerSettings.OutdorTempLimit, false));
+            defrostElem.Add(CreateRangeElement("exhaustTempLow", customerSettings.ExhaustTempLowLimit, false));
+            defrostElem.Add(CreateRangeElement("exhaustTempUp", customerSettings.ExhaustTempUpLimit, false));
+            defrostElem.Add(CreateRangeElement("efficiency", customerSettings.MinEfficiency, false));
+            defrostElem.Add(CreateRangeElement("defrostDelay", customerSettings.MinTimeBeforeDefrost, false));
+            defrostElem.Add(CreateRangeElement("defrostTime", customerSettings.MinDefrostTime, false));
+            customerSystemSettingsRoot.Add(defrostElem);
+
+            XElement bypassElem = new XElement("bypass");
+            bypassElem.Add(CreateRangeElement("tmin", customerSettings.Tmin, true));
+            bypassElem.Add(CreateRangeElement("tmax", customerSettings.Tmax, true));
+            bypassElem.Add(CreateRangeElement("manualTimeout", customerSettings.ManualBypassTimeout, true));
+            customerSystemSettingsRoot.Add(bypassElem);
+
+            customerSystemSettingsRoot.Add(CreateRangeElement("setDemand", customerSettings.SetDemand, true));
+
+            XElement afterheaterElem = new XElement("afterheater");
+            afterheaterElem.Add(CreateRangeElement("supplyAirTemp", customerSettings.SupplyAirTemp, true));
+            afterheaterElem.Add(CreateRangeElement("extractAirTemp", customerSettings.ExtractAirTemp, true));
+            afterheaterElem.Add(CreateRangeElement("roomTemp", customerSettings.RoomTemp, true));
+            customerSystemSettingsRoot.Add(afterheaterElem);
+
+            XElement accessoriesElem = new XElement("accessories");
+            accessoriesElem.Add(new XElement("servoflow", new XAttribute("isEnable", customerSettings.IsServoflowInclude)));
+            accessoriesElem.Add(new XElement("preheater", new XAttribute("isEnable", customerSettings.IsPreheaterInclude)));
+            accessoriesElem.Add(new XElement("bypass", new XAttribute("isEnable", customerSettings.IsBypassInclude)));
+            customerSystemSettingsRoot.Add(accessoriesElem);
+
+            XElement onResetElem = new XElement("onReset", new XAttribute("type", customerSettings.TypeReset));
+            if (customerSettings.TypeReset == 1)
+            {
+                onResetElem.Add(new XElement("prmFilterDefaulTime", new XAttribute("val", customerSettings.prmFilterDefaulTime)));
+                onResetElem.Add(new XElement("prmWeek", new XAttribute("val", customerSettings.prmWeek)));
+                onResetElem.Add(new XElement("prmDayLightSavingTimeEnabled", new XAttribute("isEnable", customerSettings.prmDayLightSavingTimeEnabled)));
+                onResetElem.Add(new XElement("prmDHCPEN", new XAttribute("isEnable", customerSettings.prmDHCPEN)));
+                onResetElem.Add(new XElement("prmCurrentIPAddress", new XAttribute("val", customerSettings.prmCurrentIPAddress)));
+                onResetElem.Add(new XElement("prmDefaultIPAddress", new XAttribute("val", customerSettings.prmDefaultIPAddress)));
+                onResetElem.Add(new XElement("prmCurrentIPMask", new XAttribute("val", customerSettings.prmCurrentIPMask)));
+                onResetElem.Add(new XElement("prmDefaultIPMask", new XAttribute("val", customerSettings.prmDefaultIPMask)));
+                onResetElem.Add(new XElement("prmCurrentIPGateway", new XAttribute("val", customerSettings.prmCurrentIPGateway)));
+                onResetElem.Add(new XElement("prmDefaultIPGateway", new XAttribute("val", customerSettings.prmDefaultIPGateway)));
+                onResetElem.Add(new XElement("prmSystemName", new XAttribute("val", customerSettings.prmSystemName)));
+                onResetElem.Add(new XElement("prmBypassTminval", new XAttribute("val", customerSettings.prmBypassTminval)));
+                onResetElem.Add(new XElement("prmBypassTmaxval", new XAttribute("val", customerSettings.prmBypassTmaxval)));
+                onResetElem.Add(new XElement("prmRamIdxBypassManualTimeout", new XAttribute("val", customerSettings.prmRamIdxBypassManualTimeout)));
+                onResetElem.Add(new XElement("prmRomIdxRhSetPointval", new XAttribute("val", customerSettings.prmRomIdxRhSetPointval)));
+                onResetElem.Add(new XElement("prmPPM1Unit", new XAttribute("val", customerSettings.prmPPM1Unit)));
+                onResetElem.Add(new XElement("prmPPM2Unit", new XAttribute("val", customerSettings.prmPPM2Unit)));
+                onResetElem.Add(new XElement("prmPPM3Unit", new XAttribute("val", customerSettings.prmPPM3Unit)));
+                onResetElem.Add(new XElement("prmPPM1External", new XAttribute("val", customerSettings.prmPPM1External)));
+                onResetElem.Add(new XElement("prmPPM2External", new XAttribute("val", customerSettings.prmPPM2External)));
+                onResetElem.Add(new XElement("prmPPM3External", new XAttribute("val", customerSettings.prmPPM3External)));
+                onResetElem.Add(new XElement("prmDI1OverrideUsingMode", new XAttribute("val", customerSettings.prmDI1OverrideUsingMode)));
+                onResetElem.Add(new XElement("prmDI2OverrideUsingMode", new XAttribute("val", customerSettings.prmDI2OverrideUsingMode)));
+                onResetElem.Add(CreateRangeElement("prmRomIdxAfterHeaterT2SetPoint", customerSettings.prmRomIdxAfterHeaterT2SetPoint, true));
+                onResetElem.Add(CreateRangeElement("prmRomIdxAfterHeaterT3SetPoint", customerSettings.prmRomIdxAfterHeaterT3SetPoint, true));
+                onResetElem.Add(CreateRangeElement("prmRomIdxAfterHeaterT5SetPoint", customerSettings.prmRomIdxAfterHeaterT5SetPoint, true));
+                onResetElem.Add(new XElement("prmNightModeEnable", new XAttribute("isEnable", customerSettings.prmNightModeEnable)));
+                onResetElem.Add(new XElement("prmNightModeStart", new XAttribute("val", customerSettings.prmNightModeStart)));
+                onResetElem.Add(new XElement("prmNightModeEnd", new XAttribute("val", customerSettings.prmNightModeEnd)));
+            }
+            customerSystemSettingsRoot.Add(onResetElem);
+
             XDocument customerSystemSettingsDoc = new XDocument();
             customerSystemSettingsDoc.AddFirst(customerSystemSettingsRoot);
 
             return customerSystemSettingsDoc;
+        }
+
+        private static XElement CreateRangeElement(string name, RangeSettingViewModel setting, bool withIsEnable)
+        {
+            XElement element = new XElement(name);
+            if (withIsEnable)
+            {
+                element.Add(new XAttribute("isEnable", setting.IsEnabled));
+            }
+            element.Add(new XAttribute("min", setting.Minimum));
+            element.Add(new XAttribute("max", setting.Maximum));
+            element.Add(new XAttribute("val", setting.Value));
+            return element;
         }
 
         public CustomerSettings OpenCustomerSystemSettings(XDocument customerSystemSettingsDoc)
