@@ -30,6 +30,9 @@ namespace DorviVel.Tests
 
             Assert.Equal(new[] { "60", "50" }, new[] { fans.ExhaustSpeed, fans.SupplySpeed });
             Assert.Equal(new[] { "200", "150" }, new[] { fans.ExhaustFlow, fans.SupplyFlow });
+            // and so does each fan speed read
+            rtdb.SetNewData(new ParameterRawData(ParameterNames.EXHAUST_FAN_SPEED, 90u.ToRaw()));
+            Assert.Equal("300", fans.ExhaustFlow);
 
             fans.ChangeCalibrationStatus(true);
             rtdb.SetNewData(nominalFlow);

@@ -141,9 +141,10 @@ namespace DorviVel.Tests
         [Fact]
         public void AutoSetpointPageShowsTheBoardsSensitivitiesAndResetsToMedium()
         {
+            var table = new Table { High = Column(200, 600), Medium = Column(300, 800), Low = Column(400, 1000) };
             Designate(new CustomerSettings
             {
-                SetpointsTable = new Table { High = Column(200, 600), Medium = Column(300, 800), Low = Column(400, 1000) },
+                SetpointsTable = table,
                 SetDemand = new RangeSettingViewModel(),
                 prmRomIdxRhSetPointval = 55
             });
@@ -162,6 +163,9 @@ namespace DorviVel.Tests
             Assert.Equal(VocSetPointKind.Low, page.Voc.Selected.Value);
             Assert.Equal(VocSetPointKind.High, page.CO2.Selected.Value);
             Assert.Equal(board, Written(page, setpoints));
+            // a setpoint the board reports after the save leaves the customer's table as it is
+            Board(ParameterNames.prmIdxVOC_SetDemandLow, 450u.ToRaw());
+            Assert.Equal(400u, table.Low.Voc.Ppm1);
 
             page.OnReset();
             Assert.Equal(new[] { 55u, 300u, 400u, 500u, 800u, 1000u, 1200u }, Written(page, setpoints));

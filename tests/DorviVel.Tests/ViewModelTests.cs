@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Unity;
 using Unity.Lifetime;
@@ -127,6 +128,10 @@ namespace DorviVel.Tests
             ReadBoard(rtdb, everything, 301);
 
             Assert.Equal(LiveValues(diagram, dataManager), polled);
+
+            // the filter's dirtiness alone changes
+            rtdb.SetNewData(new ParameterRawData(ParameterNames.FilterDirtinessDegree, new RawData(2)));
+            Assert.Equal(PollutionLevels.Medium, diagram.Filter);
         }
 
         private static DayProgramCollection MondayWithHoursInARow(WeekProgramHourState state, int hours)
@@ -153,6 +158,8 @@ namespace DorviVel.Tests
             editor.SetCurrentRawProgramFromBoard(MondayWithHoursInARow(WeekProgramHourState.None, 4));
             Assert.True(editor.Is04Hours);
             Assert.False(editor.Is44Hours);
+            editor.SetCurrentRawProgramFromBoard(MondayWithHoursInARow(WeekProgramHourState.FanStep4, 3));
+            Assert.False(editor.Is04Hours);
         }
 
         [Fact]
@@ -172,6 +179,25 @@ namespace DorviVel.Tests
 
             Assert.Equal(ParameterNames.Current_week_program, written.Single().Name);
             Assert.Equal(RtdbDataConverter.ToRaw(10u), written.Single().Data);
+
+            // an entry that is no number is not written; a float's range is read with its dot in any culture
+            weekProgram.Editor = "";
+            var bypassTmax = database.WritableParameters.Single(p => p.ParamName == ParameterNames.RamIdxBypassTmax);
+            bypassTmax.IsSelected = true;
+            bypassTmax.Range.Max = "22.5";
+            bypassTmax.Editor = "30";
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            try
+            {
+                database.WriteCommand.Execute(null);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(ParameterNames.RamIdxBypassTmax, written.Single().Name);
+            Assert.Equal(RtdbDataConverter.ToRaw(22.5f), written.Single().Data);
         }
     }
 }

@@ -48,6 +48,11 @@ namespace DorviVel.Tests
             Assert.Equal(WeekProgramHourState.FanStep1, monday8.HourState);
             Assert.Contains("HourState", changed);
 
+            program[DayOfWeek.Monday][Hours.Hour8] = WeekProgramHourState.Demand3;
+            editor.SetCurrentRawProgramFromBoard(program);
+            Assert.True(monday8.IsDemand);
+            Assert.False(monday8.IsIncorrect);
+
             changed.Clear();
             editor.ResetWeekProgram();
             Assert.Equal(WeekProgramHourState.FanStep3, monday8.HourState);

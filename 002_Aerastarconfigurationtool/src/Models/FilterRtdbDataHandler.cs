@@ -13,7 +13,7 @@ namespace Valbetra.Dornezo.Configurator.Models
 		PollutionLevels val;
 
 		public FilterRtdbDataHandler(UIntRtdbRow filterPeriod, UIntRtdbRow filterTime, UIntRtdbRow filterDirtinessDegree, UIntRtdbRow filterAlarm)
-			: base(new[] { filterPeriod, filterTime })
+			: base(new[] { filterPeriod, filterTime, filterDirtinessDegree, filterAlarm })
 		{
 			this.filterPeriod = filterPeriod;
 			this.filterTime = filterTime;

@@ -98,7 +98,7 @@ namespace Valbetra.Dornezo.Configurator
             confVm.ManualCalibrationViewModel.RequestReadCurrentBoardSpeed += () => boardCmn.ParamsOnceRead(new[] { ParameterNames.EXHAUST_FAN_SPEED, ParameterNames.SUPPLY_FAN_SPEED });
 
             confVm.ManualCalibrationViewModel.Enter += () => boardCmn.ParamsWrite(new[] { new ParameterRawData(ParameterNames.MRW_COMMAND, RtdbDataConverter.ToRaw((uint)MrwCOMMANDs.ENTER_MANUAL_MODE_COMMAND)) });
-            confVm.ManualCalibrationViewModel.Exit += () => boardCmn.ParamsWrite(new[] { new ParameterRawData(ParameterNames.MRW_COMMAND, RtdbDataConverter.ToRaw((uint)MrwCOMMANDs.ENTER_MANUAL_MODE_COMMAND)) });
+            confVm.ManualCalibrationViewModel.Exit += () => boardCmn.ParamsWrite(new[] { new ParameterRawData(ParameterNames.MRW_COMMAND, RtdbDataConverter.ToRaw((uint)MrwCOMMANDs.EXIT_MANUAL_MODE_COMMAND)) });
 
             confVm.ManualCalibrationViewModel.FlowChanged +=
                 (ex, sup) =>

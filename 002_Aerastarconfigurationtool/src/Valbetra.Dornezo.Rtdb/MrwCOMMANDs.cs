@@ -5,6 +5,7 @@ namespace Valbetra.Dornezo.Rtdb
     /// </summary>
     public enum MrwCOMMANDs
     {
-        ENTER_MANUAL_MODE_COMMAND = 1
+        ENTER_MANUAL_MODE_COMMAND = 1,
+        EXIT_MANUAL_MODE_COMMAND = 2
     }
 }

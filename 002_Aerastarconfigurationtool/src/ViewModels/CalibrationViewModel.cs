@@ -453,6 +453,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             IsPerforming = false;
             fansStatus.ChangeCalibrationStatus(false);
             RaisePropertyChanged("IsPerforming");
+            RaisePropertyChanged("ProgressValue");
         }
 
         private States state;

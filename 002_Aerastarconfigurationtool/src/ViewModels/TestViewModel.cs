@@ -115,13 +115,13 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         private void OnLoadStarted(object sender, InformedEventArgs args)
         {
-            isCanChange = true;
+            isCanChange = false;
             CommandManager.InvalidateRequerySuggested();
         }
 
         private void OnLoadFinished(object sender, InformedEventArgs args)
         {
-            isCanChange = false;
+            isCanChange = true;
             CommandManager.InvalidateRequerySuggested();
         }
 

@@ -105,6 +105,8 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             supFanCtrl.Changed += FanCtrlChanged;
             extFanCtrl.Changed += FanCtrlChanged;
             nominalFlowEx.Changed += FlowChanged;
+            supFanCtrl.Changed += FlowChanged;
+            extFanCtrl.Changed += FlowChanged;
             dataManager.InitialCalDone.Changed += () =>
             {
                 isCalibrationDone = dataManager.InitialCalDone.Value;

@@ -168,18 +168,18 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             if (rh.IsEnabled)
                 setRH =  rh.Value;
 
-            currentSetpointState = GetTableColumn();
-            currentSetpointStateCO2 = GetTableColumnCO2();
+            var setpointState = GetTableColumn();
+            var setpointStateCO2 = GetTableColumnCO2();
 
             return new[]
                        {
                            new ParameterRawData(ParameterNames.SaveSetpoint, RtdbDataConverter.ToRaw((int)setRH)),
-                           new ParameterRawData(ParameterNames.prmIdxCO2_SetDemandLow, RtdbDataConverter.ToRaw(currentSetpointStateCO2.Co2.Ppm1)),
-                           new ParameterRawData(ParameterNames.prmIdxCO2_SetDemandMedium, RtdbDataConverter.ToRaw(currentSetpointStateCO2.Co2.Ppm2)), 
-                           new ParameterRawData(ParameterNames.prmIdxCO2_SetDemandHigh, RtdbDataConverter.ToRaw(currentSetpointStateCO2.Co2.Ppm3)),
-                           new ParameterRawData(ParameterNames.prmIdxVOC_SetDemandLow, RtdbDataConverter.ToRaw(currentSetpointState.Voc.Ppm1)), 
-                           new ParameterRawData(ParameterNames.prmIdxVOC_SetDemandMedium, RtdbDataConverter.ToRaw(currentSetpointState.Voc.Ppm2)),
-                           new ParameterRawData(ParameterNames.prmIdxVOC_SetDemandHigh, RtdbDataConverter.ToRaw(currentSetpointState.Voc.Ppm3))
+                           new ParameterRawData(ParameterNames.prmIdxCO2_SetDemandLow, RtdbDataConverter.ToRaw(setpointStateCO2.Co2.Ppm1)),
+                           new ParameterRawData(ParameterNames.prmIdxCO2_SetDemandMedium, RtdbDataConverter.ToRaw(setpointStateCO2.Co2.Ppm2)), 
+                           new ParameterRawData(ParameterNames.prmIdxCO2_SetDemandHigh, RtdbDataConverter.ToRaw(setpointStateCO2.Co2.Ppm3)),
+                           new ParameterRawData(ParameterNames.prmIdxVOC_SetDemandLow, RtdbDataConverter.ToRaw(setpointState.Voc.Ppm1)), 
+                           new ParameterRawData(ParameterNames.prmIdxVOC_SetDemandMedium, RtdbDataConverter.ToRaw(setpointState.Voc.Ppm2)),
+                           new ParameterRawData(ParameterNames.prmIdxVOC_SetDemandHigh, RtdbDataConverter.ToRaw(setpointState.Voc.Ppm3))
                        };
         }
 

@@ -245,6 +245,10 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                      System.Windows.Forms.Application.Restart();
                      System.Windows.Application.Current.Shutdown();
                  }
+                 else
+                 {
+                     Thread.CurrentThread.CurrentUICulture = new CultureInfo(curLang);
+                 }
              }
          }
 
@@ -268,6 +272,10 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                          Settings.Default.Save();
                          System.Windows.Forms.Application.Restart();
                          System.Windows.Application.Current.Shutdown();
+                     }
+                     else
+                     {
+                         Thread.CurrentThread.CurrentUICulture = new CultureInfo(curLang);
                      }
                  }
              }

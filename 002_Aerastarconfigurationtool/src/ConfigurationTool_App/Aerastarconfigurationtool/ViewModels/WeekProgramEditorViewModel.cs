@@ -136,6 +136,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
             b44Hours = false;
             b04Hours = false;
+            bDemand = false;
             ProgramHourEditViewModel lastSelectedHourElment = null;
             foreach (ProgramHourEditViewModel hourElement in HoursVm)
             {
@@ -225,6 +226,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             if (bDemand == true && ((VOCEnabled || RHEnabled || CO2Enabled) == false) && bShowDemand == false)
             {
                 CustomMessageBox.Show(Resources.WeekProgramSettings_AttensionStepDemand, Resources.ErrorMessageDialogTitel, MessageBoxButton.OK);
+                bShowDemand = true;
             }
         }
 
@@ -294,6 +296,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             int counter4 = 0;
             int counter0 = 0;
             b44Hours = false;
+            b04Hours = false;
             ResultProgram.Update(wp11);
             foreach (ProgramHourEditViewModel hourElement in HoursVm)
             {
@@ -523,6 +526,10 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                     fanStep4 = true;
                     break;
                 case WeekProgramHourState.Demand1:
+                case WeekProgramHourState.Demand2:
+                case WeekProgramHourState.Demand3:
+                case WeekProgramHourState.Demand4:
+                case WeekProgramHourState.Demand5:
                     isDemand = true;
                     break;
                 case WeekProgramHourState.None:

@@ -112,7 +112,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                                 Settings.Default.SysytemSettingsRelativePath +
                                 String.Format(Settings.Default.UnitDefaultRtdbName, systemSettings.GetUnitSettings(systemBoardId).UnitName);
 
-            SaveRtdb(dbUnitRtdb);
+            if (!SaveRtdb(dbUnitRtdb)) return;
 
             uint changeParameterValue = 1;
             RaiseWriteRequest(new []{new ParameterRaw((ParameterNames) 253, RtdbDataConverter.ToRaw(changeParameterValue))});
@@ -193,7 +193,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                             uint value;
                             uint max;
                             uint min;
-                            uint.TryParse(viewModel.Editor, out value);
+                            if (!uint.TryParse(viewModel.Editor, out value)) continue;
                             uint.TryParse(viewModel.Range.Max, out max);
                             uint.TryParse(viewModel.Range.Min, out min);
                             if (value > max) value = max;
@@ -204,7 +204,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                             int intValue;
                             int intMax;
                             int intMin;
-                            int.TryParse(viewModel.Editor, out intValue);
+                            if (!int.TryParse(viewModel.Editor, out intValue)) continue;
                             int.TryParse(viewModel.Range.Max, out intMax);
                             int.TryParse(viewModel.Range.Min, out intMin);
                             if (intValue > intMax) intValue = intMax;
@@ -215,9 +215,9 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                             float floatValue;
                             float floatMax;
                             float floatMin;
-                            float.TryParse(viewModel.Editor, out floatValue);
-                            float.TryParse(viewModel.Range.Max.Replace('.', ','), out floatMax);
-                            float.TryParse(viewModel.Range.Min.Replace('.', ','), out floatMin);
+                            if (!float.TryParse(viewModel.Editor, out floatValue)) continue;
+                            float.TryParse(viewModel.Range.Max, NumberStyles.Float, CultureInfo.InvariantCulture, out floatMax);
+                            float.TryParse(viewModel.Range.Min, NumberStyles.Float, CultureInfo.InvariantCulture, out floatMin);
                             if (floatValue > floatMax) floatValue = floatMax;
                             else if (floatValue < floatMin) floatValue = floatMin;
                             rd = RtdbDataConverter.ToRaw(floatValue);
@@ -253,7 +253,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                                     {
                                         DefaultExt = ".xml",
                                         Filter = Resources.Database_RtdbDataFileFilter,
-                                        Title = Resources.Database_ExportRtdbDataDialogTitle
+                                        Title = Resources.Database_ImportRtdbDataDialogTitle
                                     };
             var resultNullableBool = dialog.ShowDialog();
             if (resultNullableBool == true)
@@ -293,13 +293,14 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             return WritableParameters.Select(parameter => parameter.Range).ToList();
         }
 
-        private void SaveRtdb(string fileName)
+        private bool SaveRtdb(string fileName)
         {
             var exporter = new XmlRtdbHandler();
             XDocument document = exporter.Export(rtdbConfig.DbGenerationId, rtdb.GetBuffer(), GetRanges());
             try
             {
                 document.Save(fileName);
+                return true;
             }
             catch (Exception xmlException)
             {
@@ -308,6 +309,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 logger.Error(s, xmlException);
                 CustomMessageBox.Show(s, Resources.Database_ExportErrorMessageTitle,
                    MessageBoxButton.OK, MessageBoxImage.Hand);
+                return false;
             }
         }
 

@@ -168,9 +168,18 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 var historyCsvConverter = new HistoryLogCsvConverter();
                 StringBuilder csvLines = historyCsvConverter.Convert(storage);
                 
-                using (TextWriter file = new StreamWriter(filename))
+                try
                 {
-                    file.Write(csvLines);
+                    using (TextWriter file = new StreamWriter(filename))
+                    {
+                        file.Write(csvLines);
+                    }
+                }
+                catch (Exception e)
+                {
+                    CustomMessageBox.Show(
+                       Properties.Resources.Plot_ErrorSaveFileMessage + e.Message,
+                        Resources.ErrorMessageDialogTitel);
                 }
             }
         }
@@ -183,6 +192,11 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         {
             storage = newStorage;
             statistic.LoadTime = DateTime.Now.ToString();
+            statistic.EntryCount = 0;
+            statistic.StartTime = Properties.Resources.Plot_StartTimeUnknownDiscription;
+            statistic.EndTime = Properties.Resources.Plot_EndTimeUnknownDiscription;
+            statistic.Interval = Properties.Resources.Plot_IntervalUnknownDiscription;
+            chart.Clear();
             if (storage != null)
             {
                 statistic.EntryCount = storage.Entries.Count();

@@ -203,10 +203,12 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                     if (a.Name.Length > x.Length) x = a.Name;
                 }
 
-                Font font = new Font("Segoe UI", 16f);
-                System.Drawing.Size size = TextRenderer.MeasureText(x, font);
-                
-                return size.Width;
+                using (Font font = new Font("Segoe UI", 16f))
+                {
+                    System.Drawing.Size size = TextRenderer.MeasureText(x, font);
+
+                    return size.Width;
+                }
             }
         }
 
