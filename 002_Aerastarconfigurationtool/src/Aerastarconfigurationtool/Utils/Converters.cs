@@ -13,7 +13,7 @@ namespace Valbetra.Dornezo.Configurator.Utils
             foreach (var val in values)
             {
                 bool b;
-                var success = Boolean.TryParse(val.ToString(), out b);
+                var success = Boolean.TryParse(System.Convert.ToString(val), out b);
                 if (!success || !b)
                 {
                     return Visibility.Collapsed;

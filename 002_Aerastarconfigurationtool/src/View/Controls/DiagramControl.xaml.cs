@@ -23,6 +23,8 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
 
     private void DiagramControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
     {
+      if (diagramVm != null)
+        diagramVm.PropertyChanged -= DiagramVm_PropertyChanged;
       diagramVm = this.DataContext as DiagramViewModel;
       if (diagramVm != null)
         diagramVm.PropertyChanged += DiagramVm_PropertyChanged;

@@ -40,6 +40,7 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
 
         private void ManualCalibrationControlDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (ViewModel == null) return;
             ViewModel.Stepped += Stepped;
             afcExhaust.ViewModel = ViewModel.ExAirFlowVm;
             afcSupply.ViewModel = ViewModel.SupAirFlowVm;

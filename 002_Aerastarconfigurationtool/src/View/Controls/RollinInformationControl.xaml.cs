@@ -35,6 +35,8 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
       timer.Tick += TimerTick;
       timer.Start();
       sb.Begin(this);
+      Loaded += delegate { timer.Start(); };
+      Unloaded += delegate { timer.Stop(); };
     }
 
     private void TimerTick(object sender, EventArgs e)

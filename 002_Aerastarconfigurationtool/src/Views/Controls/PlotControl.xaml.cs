@@ -26,6 +26,14 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
 
         private void PlotControlDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            var oldViewModel = e.OldValue as IPlotViewModel;
+            if (oldViewModel != null)
+            {
+                foreach (DataSeriesViewModel oldSvm in oldViewModel.Chart.Series)
+                    oldSvm.SelectChanged -= SvmSelectChanged;
+            }
+            if (ViewModel == null) return;
+
             charData.ItemsSource = ViewModel.Chart.Points;
             charData.ItemNameBinding = new Binding("TimeStamp");
             foreach (DataSeries ds in charData.Children)
@@ -34,6 +42,9 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
                 ds.ValueBinding = new Binding(sk.ToString());
                 DataSeriesViewModel svm = ViewModel.Chart.Series[(int)sk];
                 svm.View = ds;
+                ds.MouseLeave -= child_MouseLeave;
+                ds.MouseEnter -= child_MouseEnter;
+                ds.MouseUp -= ChildMouseUp;
                 ds.MouseLeave += child_MouseLeave;
                 ds.MouseEnter += child_MouseEnter;
                 ds.MouseUp += ChildMouseUp;

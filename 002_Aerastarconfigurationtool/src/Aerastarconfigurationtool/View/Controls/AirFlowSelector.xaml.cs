@@ -36,7 +36,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             timer = new DispatcherTimer
             {
                 Interval = new TimeSpan(0, 0, 0, 1, 500),
-                IsEnabled = true
+                IsEnabled = false
             };
             timer.Tick += TimerTick;
             

@@ -10,6 +10,7 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
     public partial class NetworkSettingsControl : UserControl
     {
         private bool FirstView;
+        private RoutedEventHandler applyHandler;
         public NetworkSettingsControl()
         {
             FirstView = true;
@@ -22,9 +23,11 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
                         //until the next thread loop, what results in a undesired delay in the ip setting methoden
                         //call. The Invocation is a longlasting task and will generate an explicit latency.  
                         NetworkSettingsViewModel networkSettingVm = DataContext as NetworkSettingsViewModel;
+                        if (applyHandler != null) IsDHCPCheckBox.Click -= applyHandler;
                         if (networkSettingVm != null)
                         {
-                            IsDHCPCheckBox.Click += delegate { networkSettingVm.OnApply(); };
+                            applyHandler = delegate { networkSettingVm.OnApply(); };
+                            IsDHCPCheckBox.Click += applyHandler;
                         }
                     };
 
