@@ -279,7 +279,7 @@ namespace C1.WPF.TileView
         /// </summary>
         public object MaximizedItem
         {
-            get { return (object)GetValue(MaximizedItemProperty); }
+            get { return GetValue(MaximizedItemProperty); }
             set { SetValue(MaximizedItemProperty, value); }
         }
 
@@ -291,11 +291,11 @@ namespace C1.WPF.TileView
         private static void OnMaximizedItemPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var c = d as C1TileView;
-            var oldValue = (object)e.OldValue;
+            var oldValue = e.OldValue;
             c.OnMaximizedItemChanged(oldValue);
             if (c.MaximizedItemChanged != null && c._throwMaximizedItemChanged)
             {
-                c.MaximizedItemChanged(c, new PropertyChangedEventArgs<object> { OldValue = (object)e.OldValue, NewValue = (object)e.NewValue });
+                c.MaximizedItemChanged(c, new PropertyChangedEventArgs<object> { OldValue = e.OldValue, NewValue = e.NewValue });
             }
         }
 

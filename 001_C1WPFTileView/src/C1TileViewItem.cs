@@ -585,7 +585,7 @@ namespace C1.WPF.TileView
     [TypeConverter(typeof(StringToObjectConverter))]
     public object ContentMaximized
     {
-      get { return (object)GetValue(ContentMaximizedProperty); }
+      get { return GetValue(ContentMaximizedProperty); }
       set { SetValue(ContentMaximizedProperty, value); }
     }
 
@@ -598,7 +598,7 @@ namespace C1.WPF.TileView
     private static void OnContentMaximizedPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
       var tvItem = d as C1TileViewItem;
-      var oldValue = (object)e.OldValue;
+      var oldValue = e.OldValue;
       tvItem.OnContentMaximizedChanged(oldValue);
     }
 
@@ -609,7 +609,7 @@ namespace C1.WPF.TileView
     [TypeConverter(typeof(StringToObjectConverter))]
     public object ContentMinimized
     {
-      get { return (object)GetValue(ContentMinimizedProperty); }
+      get { return GetValue(ContentMinimizedProperty); }
       set { SetValue(ContentMinimizedProperty, value); }
     }
 
@@ -621,7 +621,7 @@ namespace C1.WPF.TileView
     private static void OnContentMinimizedPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
       var tvItem = d as C1TileViewItem;
-      var oldValue = (object)e.OldValue;
+      var oldValue = e.OldValue;
       tvItem.OnContentMinimizedChanged(oldValue);
     }
 
