@@ -265,25 +265,25 @@ namespace C1.WPF.TileView
         }
 
         #region check whether in panel
-        Point point1 = e.GetPosition(null);
+        Point rootPoint = e.GetPosition(null);
         IList listForUpdate = GetListForUpdate();
 
-        bool flag = false;
-        foreach (UIElement ue in TileView.HitTestProjectionWorkaround(point1))
+        bool inPanel = false;
+        foreach (UIElement ue in TileView.HitTestProjectionWorkaround(rootPoint))
         {
           if (ue == TileView.Panel)
           {
-            flag = true;
+            inPanel = true;
             break;
           }
         }
-        if (!flag)
+        if (!inPanel)
         {
           return;
         }
         #endregion check  whether in panel
 
-        Point point2 = e.GetPosition(TileView.Panel);
+        Point panelPoint = e.GetPosition(TileView.Panel);
         foreach (UIElement ce in TileView.Panel.Children)
         {
           var tv = ce as C1TileViewItem;
@@ -302,7 +302,7 @@ namespace C1.WPF.TileView
             continue;
           }
 
-          if (tv.LastFinalRect.Value.Contains(point2))
+          if (tv.LastFinalRect.Value.Contains(panelPoint))
           {
             //item is to be moved into an new position.
             var dropIndex = TileView.IndexFromTileViewItem(tv);
