@@ -82,9 +82,9 @@ namespace C1.WPF.TileView
 
 		private C1TileViewItem Generate(int index)
 		{
-			GeneratorPosition w = this.ItemContainerGenerator.GeneratorPositionFromIndex(index);
+			GeneratorPosition position = this.ItemContainerGenerator.GeneratorPositionFromIndex(index);
 			C1TileViewItem containerRef;
-			using (this.ItemContainerGenerator.StartAt(w, GeneratorDirection.Forward, true))
+			using (this.ItemContainerGenerator.StartAt(position, GeneratorDirection.Forward, true))
 			{
 				bool newContainerCreated;
 				containerRef = (C1TileViewItem)this.ItemContainerGenerator.GenerateNext(out newContainerCreated);
@@ -493,9 +493,9 @@ namespace C1.WPF.TileView
 							}
 						}
 
-						GeneratorPosition w = this.ItemContainerGenerator.GeneratorPositionFromIndex(actualIndex);
-						IRecyclingItemContainerGenerator _generator = tileView.ItemContainerGenerator as IRecyclingItemContainerGenerator;
-						_generator.Recycle(w, 1);
+						GeneratorPosition position = this.ItemContainerGenerator.GeneratorPositionFromIndex(actualIndex);
+						IRecyclingItemContainerGenerator generator = tileView.ItemContainerGenerator as IRecyclingItemContainerGenerator;
+						generator.Recycle(position, 1);
 					}
 					this.RemoveInternalChildRange(n, 1);
 				}
