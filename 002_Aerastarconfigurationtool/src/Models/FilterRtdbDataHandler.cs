@@ -33,7 +33,7 @@ namespace Valbetra.Dornezo.Configurator.Models
 
 		protected override void OnChanged(IRtdbRow sender)
 		{
-			this.val = (PollutionLevels)(int)filterDirtinessDegree.Data;
+			this.val = (PollutionLevels)filterDirtinessDegree.Data;
 			this.Period = filterPeriod.Data;
 			this.Time = filterTime.Data;
 			this.IsFilterClog = filterAlarm.Data != 0;

@@ -35,7 +35,7 @@ namespace Valbetra.Dornezo.Configurator.Models
         /// <param name="sender">Ссылка на объект отправитель.</param>
         protected override void OnChanged(IRtdbRow sender)
         {
-            this.val = (int)((IntRtdbRow)sender).Data;
+            this.val = ((IntRtdbRow)sender).Data;
 
             base.OnChanged(sender);
         }

@@ -24,7 +24,7 @@ namespace Valbetra.Dornezo.Configurator.Models
         protected override void OnChanged(IRtdbRow sender)
         {
             val = ((UIntRtdbRow)sender).Data;
-            alarms = (MonitoringAlarms) (int) val;
+            alarms = (MonitoringAlarms) val;
             base.OnChanged(sender);
         }
 

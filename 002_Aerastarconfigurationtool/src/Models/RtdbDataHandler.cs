@@ -31,9 +31,9 @@ namespace Valbetra.Dornezo.Configurator.Models
 
 		void RaiseChanged()
 		{
-			var t = this.Changed;
-			if (t != null) {
-				t();
+			var handler = this.Changed;
+			if (handler != null) {
+				handler();
 			}
 		}
 

@@ -20,8 +20,7 @@ namespace Valbetra.Dornezo.Configurator.Models
 		protected override void OnChanged(IRtdbRow sender)
 		{
 			var val = ((UIntRtdbRow)sender).Data;
-			byte sys = (byte)(val >> 24);
-			this.boardSystems = sys;
+			this.boardSystems = (byte)(val >> 24);
 
 			base.OnChanged(sender);
 		}
