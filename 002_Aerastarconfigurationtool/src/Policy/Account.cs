@@ -7,11 +7,11 @@ namespace Valbetra.Dornezo.Configurator.Policy
 	/// </summary>
 	public class Account
 	{
-		private readonly string nm;
+		private readonly string name;
 
-		private readonly string pw;
+		private readonly string password;
 
-		private readonly Roles rl;
+		private readonly Roles role;
 
 		/// <summary>
 		/// Create account according to specified parameters
@@ -29,9 +29,9 @@ namespace Valbetra.Dornezo.Configurator.Policy
 				throw new ArgumentException(@"Argument 'name' is empty");
 			}
 
-			this.nm = name;
-			this.pw = password;
-			this.rl = role;
+			this.name = name;
+			this.password = password;
+			this.role = role;
 		}
 
 		/// <summary>
@@ -39,7 +39,7 @@ namespace Valbetra.Dornezo.Configurator.Policy
 		/// </summary>
 		public string Name
 		{
-			get { return nm; }
+			get { return name; }
 		}
 
 		/// <summary>
@@ -47,7 +47,7 @@ namespace Valbetra.Dornezo.Configurator.Policy
 		/// </summary>
 		public Roles Role
 		{
-			get { return rl; }
+			get { return role; }
 		}
 
 		/// <summary>
@@ -62,11 +62,11 @@ namespace Valbetra.Dornezo.Configurator.Policy
 				return false;
 			}
 
-			if (String.IsNullOrEmpty(this.pw)) {
+			if (String.IsNullOrEmpty(this.password)) {
 				return true;
 			}
 
-			return this.pw == password;
+			return this.password == password;
 		}
 	}
 }
