@@ -12,9 +12,7 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager {
             int alarmId = value & 0x0F;
             bool isActive = Convert.ToBoolean((value >> 4) & 0x01);
 
-            var res = new AlarmLogEntry(DateTimeConverter.UnixTimeStampToDateTime(timeStamp), (AlarmId) alarmId, isActive);
-                                       
-            return res;
+            return new AlarmLogEntry(DateTimeConverter.UnixTimeStampToDateTime(timeStamp), (AlarmId) alarmId, isActive);
         }
         public AlarmStorage ParseData(Word[] inputBuffer){
             if (inputBuffer == null){
@@ -60,8 +58,7 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager {
                 return null;
             }
 
-            var res = new AlarmStorage(header, entryies);
-            return res;
+            return new AlarmStorage(header, entryies);
         }
     }
 }

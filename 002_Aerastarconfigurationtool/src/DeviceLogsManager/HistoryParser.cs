@@ -14,7 +14,7 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
 
         public HistoryLogEntry ParseEntry(int timeStamp, ushort prmHalBypF, ushort prmHalBypR, ushort prmHALDI1, ushort prmHALDI2, ushort prmRamIdxT5, ushort prmRamIdxT1, ushort prmRamIdxT2, ushort prmRamIdxT3, ushort prmRamIdxT4, ushort prmHalPressIN1, ushort prmHALPressIN2, ushort prmHALTaho1, ushort prmHALTaho2, ushort prmRamIdxRh3Corrected, ushort prmVOC, ushort prmHACCO2Val, ushort prmPreheaterDutyCycle)
         {
-            var entry = new HistoryLogEntry(DateTimeConverter.UnixTimeStampToDateTime(timeStamp))
+            return new HistoryLogEntry(DateTimeConverter.UnixTimeStampToDateTime(timeStamp))
             {
                 HALByp_F = new UIntParam(prmHalBypF, ParameterNames.HALByp_F),
                 HALByp_R = new UIntParam(prmHalBypR, ParameterNames.HALByp_R),
@@ -34,12 +34,11 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
                 HACCO2Val = new UIntParam(prmHACCO2Val, ParameterNames.CO2),
                 PreheaterDutyCycle = new UIntParam(prmPreheaterDutyCycle, ParameterNames.HeatControlOn)
             };
-            return entry;
         }
 
         public HistoryLogEntry ParseEntry(int timeStamp, RawData prmHALBypF, RawData prmHALBypR, RawData prmHALDI1, RawData prmHALDI2, RawData prmRamIdxT5, RawData prmRamIdxT1, RawData prmRamIdxT2, RawData prmRamIdxT3, RawData prmRamIdxT4, RawData prmHALPressIN1, RawData prmHALPressIN2, RawData prmHALTaho1, RawData prmHALTaho2, RawData prmRamIdxRh3Corrected, RawData prmVOC, RawData prmHACCO2Val, RawData prmPreheaterDutyCycle)
         {
-            var entry = new HistoryLogEntry(DateTimeConverter.UnixTimeStampToDateTime(timeStamp))
+            return new HistoryLogEntry(DateTimeConverter.UnixTimeStampToDateTime(timeStamp))
             {
                 HALByp_F = new UIntParam(prmHALBypF, ParameterNames.HALByp_F),
                 HALByp_R = new UIntParam(prmHALBypR, ParameterNames.HALByp_R),
@@ -59,12 +58,11 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
                 HACCO2Val = new UIntParam(prmHACCO2Val, ParameterNames.CO2),
                 PreheaterDutyCycle = new UIntParam(prmPreheaterDutyCycle, ParameterNames.HeatControlOn)
             };
-            return entry;
         }
 
         public HistoryLogEntry ParseEntry(int timeStamp, ushort prmHalBypF, ushort prmHalBypR, ushort prmHALDI1, ushort prmHALDI2, double prmRamIdxT5, double prmRamIdxT1, double prmRamIdxT2, double prmRamIdxT3, double prmRamIdxT4, ushort prmHalPressIN1, ushort prmHALPressIN2, ushort prmHALTaho1, ushort prmHALTaho2, double prmRamIdxRh3Corrected, ushort prmVOC, ushort prmHACCO2Val, ushort prmPreheaterDutyCycle)
         {
-            var entry = new HistoryLogEntry(DateTimeConverter.UnixTimeStampToDateTime(timeStamp))
+            return new HistoryLogEntry(DateTimeConverter.UnixTimeStampToDateTime(timeStamp))
             {
                 HALByp_F = new UIntParam(prmHalBypF, ParameterNames.HALByp_F),
                 HALByp_R = new UIntParam(prmHalBypR, ParameterNames.HALByp_R),
@@ -84,7 +82,6 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
                 HACCO2Val = new UIntParam(prmHACCO2Val, ParameterNames.CO2),
                 PreheaterDutyCycle = new UIntParam(prmPreheaterDutyCycle, ParameterNames.HeatControlOn)
             };
-            return entry;
         }
 
         public static double DateTimeToUnixTimestamp(DateTime dateTime)
@@ -146,9 +143,7 @@ namespace Valbetra.Dornezo.Configurator.DeviceLogsManager
                     }
 
                 }
-                var history = new HistoryStorage(header, entries);
-
-                return history;
+                return new HistoryStorage(header, entries);
             }
             catch (Exception e)
             {
