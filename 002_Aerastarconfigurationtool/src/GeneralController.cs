@@ -326,7 +326,7 @@ namespace Valbetra.Dornezo.Configurator
         /// </summary>
         internal static List<ParameterNames> GetPolledParameters()
         {
-            var resPars = new List<ParameterNames> 
+            return new List<ParameterNames> 
             { 
                 ParameterNames.TEMPERATURE_1, ParameterNames.TEMPERATURE_2, ParameterNames.TEMPERATURE_3, 
                 ParameterNames.TEMPERATURE_4, ParameterNames.TEMPERATURE_5,ParameterNames.TEMPERATURE_OUT,                 
@@ -353,7 +353,6 @@ namespace Valbetra.Dornezo.Configurator
                 ParameterNames.TestBypass_timeout, ParameterNames.SwitchAB, ParameterNames.HALRight, ParameterNames.RamPreheaterTestTimeout,
                 ParameterNames.ACTUAL_NIGHT_MODE_MODE, 
                 ParameterNames.SUMMER_NIGHT_MODE_FUNCT_STATUS };
-            return resPars;
         }
 
         private void SubscribeToPoll()
