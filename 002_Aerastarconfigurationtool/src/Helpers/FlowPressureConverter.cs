@@ -11,13 +11,13 @@ namespace Valbetra.Dornezo.Configurator.Helpers
             var rangePair = FindRangeByFlow(table, flow);
             double dFlow = rangePair.Second.Flow - rangePair.First.Flow;
             double dPress = rangePair.Second.Pressure - rangePair.First.Pressure;
-            double wx = 0;
+            double offset = 0;
 
             if (dFlow != 0)
             {
-                wx = dPress * (flow - rangePair.First.Flow) / dFlow;
+                offset = dPress * (flow - rangePair.First.Flow) / dFlow;
             }
-            return wx + rangePair.First.Pressure;
+            return offset + rangePair.First.Pressure;
         }
 
         public double ConvertToFlow(FlowPressureTable table, double pressure)
@@ -26,14 +26,14 @@ namespace Valbetra.Dornezo.Configurator.Helpers
             double dFlow = rangePair.Second.Flow - rangePair.First.Flow;
             double dPress = rangePair.Second.Pressure - rangePair.First.Pressure;
 
-            double wx = 0;
+            double offset = 0;
 
             if (dPress != 0)
             {
-                wx = dFlow * (pressure - rangePair.First.Pressure) / dPress;
+                offset = dFlow * (pressure - rangePair.First.Pressure) / dPress;
             }
 
-            return wx + rangePair.First.Flow;
+            return offset + rangePair.First.Flow;
         }
 
         public Pair<FlowPressurePair, FlowPressurePair> FindRangeByFlow(FlowPressureTable table, double flow)

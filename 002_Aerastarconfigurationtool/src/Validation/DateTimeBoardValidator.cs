@@ -23,9 +23,9 @@ namespace Valbetra.Dornezo.Configurator.Validation
 
             var span = curTime.Subtract(dateTimeFromTable);
 
-            var x = span.TotalSeconds;
+            var seconds = span.TotalSeconds;
 
-            if (x > 300 || x < -300)
+            if (seconds > 300 || seconds < -300)
             {
                 return new ValidationResult(false, "Time of the device is different by more than 5 minutes");
             }
