@@ -383,10 +383,10 @@ namespace Valbetra.Dornezo.Configurator.Utils
                         var next = (X03RtuResponseMessage)res.Message;
 
                         // DOWN UP   
-                        ushort toDouble = (ushort)next.RegistersData[0];
-                        ushort float0Value = (ushort)next.RegistersData[1];
+                        ushort low = (ushort)next.RegistersData[0];
+                        ushort high = (ushort)next.RegistersData[1];
 
-                        monitoringDataBuffer[i] = new RawData(float0Value, toDouble);
+                        monitoringDataBuffer[i] = new RawData(high, low);
                     }
                     else
                     {
@@ -525,10 +525,10 @@ namespace Valbetra.Dornezo.Configurator.Utils
                         var next = (X03RtuResponseMessage)res.Message;
 
                         // DOWN UP   
-                        ushort toDouble = (ushort)next.RegistersData[0];
-                        ushort float0Value = (ushort)next.RegistersData[1];
+                        ushort low = (ushort)next.RegistersData[0];
+                        ushort high = (ushort)next.RegistersData[1];
 
-                        rawReadedParameter[i] = new ParameterRawData(pn, new RawData(float0Value, toDouble));
+                        rawReadedParameter[i] = new ParameterRawData(pn, new RawData(high, low));
                     }
                     else
                         logger.Warn("Board ansver parsing error.", res.Exception);
@@ -584,10 +584,10 @@ namespace Valbetra.Dornezo.Configurator.Utils
 
             var res = MessageParser.ParseToX03RtuResponse(received);
 
-            ushort toDouble = (ushort)res.RegistersData[0];
-            ushort float0Value = (ushort)res.RegistersData[1];
+            ushort low = (ushort)res.RegistersData[0];
+            ushort high = (ushort)res.RegistersData[1];
 
-            return new ParameterRawData(pn, new RawData(float0Value, toDouble));
+            return new ParameterRawData(pn, new RawData(high, low));
         }
 
         #region logs
