@@ -95,26 +95,25 @@ namespace Valbetra.Dornezo.Configurator.Utils
             {
                 var f = (tmpList[t] & 15) << 4;
                 var s = tmpList[t + 1] & 15;
-                var i = (int)(f | s);
+                var i = f | s;
                 binList.Add(i);
             }
             for (int t = 0; t < binList.Count; t += 4)
             {
-                var a = (int)(binList[t] << 24);
-                var b = (int)(binList[t + 1] << 16);
-                var c = (int)(binList[t + 2] << 8);
-                var d = (int)(binList[t + 3]);
+                var a = binList[t] << 24;
+                var b = binList[t + 1] << 16;
+                var c = binList[t + 2] << 8;
+                var d = binList[t + 3];
                 intList.Add(a | b | c | d);
             }
             var n = PrmMap[dow];
 
-            var res = new[]
+            return new[]
                           {
                               new ParameterRawData (n.First, RtdbDataConverter.ToRaw(intList[0])),
                               new ParameterRawData (n.Second, RtdbDataConverter.ToRaw(intList[1])),
                               new ParameterRawData (n.Third, RtdbDataConverter.ToRaw(intList[2]))
                           };
-            return res;
         }
 
 
