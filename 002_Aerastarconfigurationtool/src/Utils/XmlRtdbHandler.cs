@@ -142,8 +142,7 @@ namespace Valbetra.Dornezo.Configurator.Utils
                                                   select new { parameterRawData = parameterRawData, cnf = rtdbConfig.GetEntry(parameterRawData.Name) } into a
                                                   where a.cnf.Access == ParameterAccess.ReadWrite
                                                   select a.parameterRawData;
-            var e = table.ToArray();
-            return e;
+            return table.ToArray();
         }
     }
 }
