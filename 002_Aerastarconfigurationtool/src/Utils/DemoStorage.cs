@@ -88,7 +88,7 @@ namespace Valbetra.Dornezo.Configurator.Utils
                 {
                     getter = (currentData, storage, config) =>
                         {
-                            return new RawData((uint)(currentData.RawValue + 1));
+                            return new RawData(currentData.RawValue + 1);
                         };
                 }
                 else if (rce.Parameter == ParameterNames.CmdExecContolSetup)
