@@ -11,14 +11,14 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
         public UnitTypeSettingsControl()
         {
             this.InitializeComponent();
-            bTextch = false;
+            confirmSerialChange = false;
             this.IsVisibleChanged += this.UnitTypeSettingsControl_IsVisibleChanged;
             this.TextBoxSerial.KeyDown += new System.Windows.Input.KeyEventHandler(this.TextBox_KeyDown);
         }
 
         void TextBox_KeyDown(object sender, KeyEventArgs e)
         {
-            if (bTextch)
+            if (confirmSerialChange)
             {
                 if (CustomMessageBox.Show(Valbetra.Dornezo.Configurator.Properties.Resources.Message_change_serial_number,
                     Valbetra.Dornezo.Configurator.Properties.Resources.Splash_WarningMessageWindowTitle,
@@ -28,7 +28,7 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
                     e.Handled = true;
                     return;
                 }
-                bTextch = false;
+                confirmSerialChange = false;
                 e.Handled = false;
             }
             return;
@@ -38,12 +38,12 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
         {
             if (((bool)e.NewValue) == true)
             {
-                bTextch = true;
+                confirmSerialChange = true;
                 return;
             }
-            bTextch = false;
+            confirmSerialChange = false;
         }
-        bool bTextch = true;
+        bool confirmSerialChange = true;
 
     }
 }
