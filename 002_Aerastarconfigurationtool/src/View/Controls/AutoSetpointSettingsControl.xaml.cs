@@ -25,15 +25,15 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
 
         public void AutoSetpointSettingsControl_IsVisibleChanged(object sender, System.Windows.DependencyPropertyChangedEventArgs e)
         {
-            var m = DataContext as AutoSetpointSettingsViewModel;
+            var viewModel = DataContext as AutoSetpointSettingsViewModel;
             if ((bool)e.NewValue)
             {
-                if (!m.CO2Enabled)
+                if (!viewModel.CO2Enabled)
                 {
                     this.ListBox_CO.SelectedIndex = -1;
                 }
 
-                if (!m.VOCEnabled)
+                if (!viewModel.VOCEnabled)
                 {
                     this.ListBox_VOC.SelectedIndex = -1;
                 }

@@ -30,7 +30,7 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
             var viewModel = DataContext as ExternalOverrideSettingsViewModel;
             if (viewModel != null)
             {
-                var req = (bool)e.NewValue;
+                var isVisible = (bool)e.NewValue;
             }
         }
 

@@ -161,9 +161,9 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
                     Title = Properties.Resources.Plot_SavePlotImageDialogTitle
                 };
 
-            var retlv = dialog.ShowDialog(Application.Current.MainWindow);
+            var result = dialog.ShowDialog(Application.Current.MainWindow);
 
-            if (retlv.HasValue && retlv.Value)
+            if (result.HasValue && result.Value)
             {
                 var imgFrmt = ImageFormat.Bmp;
 

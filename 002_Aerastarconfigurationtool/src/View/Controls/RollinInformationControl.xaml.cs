@@ -21,14 +21,14 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
     {
       InitializeComponent();
       sb = (Storyboard)Resources["animation"];
-      var l = new List<string>();
+      var infoList = new List<string>();
       var ids = (Rtdb.Logs.AlarmId[])Enum.GetValues(typeof(Rtdb.Logs.AlarmId));
       for (int i = 1; i < ids.Length; i++)
       {
         AlarmLogViewModel.AlarmFrendlyInfo inf = AlarmLogViewModel.GetNameAndDescript(ids[i]);
-        l.Add(inf.ToStringRol());
+        infoList.Add(inf.ToStringRol());
       }
-      informations = l.ToArray();
+      informations = infoList.ToArray();
       currentInfoIndex = 0;
       info.Text = first.Text = second.Text = informations[currentInfoIndex];
       timer = new DispatcherTimer() { Interval = new TimeSpan(0, 0, 0, 5), IsEnabled = true };
