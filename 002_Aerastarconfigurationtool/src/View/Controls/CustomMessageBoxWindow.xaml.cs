@@ -182,9 +182,7 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
 
         private ImageSource ToImageSource(System.Drawing.Icon icon)
         {
-            ImageSource imageSource = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, new Int32Rect(), BitmapSizeOptions.FromEmptyOptions());
-
-            return imageSource;
+            return Imaging.CreateBitmapSourceFromHIcon(icon.Handle, new Int32Rect(), BitmapSizeOptions.FromEmptyOptions());
         }
 
         private void DisplayImage(MessageBoxImage image)

@@ -37,8 +37,7 @@ namespace Valbetra.Dornezo.Configurator.View.Controls
             }
 
             var w = wp.Children.OfType<FrameworkElement>().Max(x => x.ActualWidth);
-            var w2 = w + 35; // магическое число, чтобы не было перехлеста
-            wp.ItemWidth = w2;
+            wp.ItemWidth = w + 35; // магическое число, чтобы не было перехлеста
         }
     }
 }
