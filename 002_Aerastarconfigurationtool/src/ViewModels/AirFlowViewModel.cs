@@ -106,9 +106,9 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         void TimerTick(object sender, EventArgs e)
         {
             timer.Stop();
-            Action<double> c = speedChangedHandler;
-            if (c != null)
-                c(speed);
+            Action<double> handler = speedChangedHandler;
+            if (handler != null)
+                handler(speed);
         }
 
         public event Action<double> SpeedChanged
@@ -137,9 +137,9 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         }
         public void SetSelected(AirFlowSelection sel)
         {
-            Action<AirFlowSelection> c = selectedHandler;
-            if (c != null)
-                c(sel);
+            Action<AirFlowSelection> handler = selectedHandler;
+            if (handler != null)
+                handler(sel);
         }
         public void SetConvertTable(FlowPressureTable newTable)
         {
