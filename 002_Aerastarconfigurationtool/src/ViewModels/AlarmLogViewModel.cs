@@ -168,7 +168,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
     /// </summary>
     public void UpdateLogData(IAlarmStorage storage)
     {
-      List<AlarmEntryViewModel> ems = new List<AlarmEntryViewModel>();
+      List<AlarmEntryViewModel> newEntries = new List<AlarmEntryViewModel>();
 
       if (storage != null)
       {
@@ -188,15 +188,15 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
               FullDescription = afi.FullDescription,
               IsHide = !item.Acknowledge
             };
-            ems.Add(av);
+            newEntries.Add(av);
           }
         }
       }
 
-      ems.Sort((a,b) => b.TimeStamp.CompareTo(a.TimeStamp));
+      newEntries.Sort((a,b) => b.TimeStamp.CompareTo(a.TimeStamp));
 
       this.entrs.Clear();
-      foreach (var e in ems)
+      foreach (var e in newEntries)
       {
         this.entrs.Add(e);
       }
