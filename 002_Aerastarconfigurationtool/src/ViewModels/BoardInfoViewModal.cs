@@ -192,20 +192,20 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         {
             get
             {
-                string x = "";
+                string longestName = "";
                 foreach (var a in components.OfType<SwitchComponentViewModel>())
                 {
-                    if (a.Name.Length > x.Length) x = a.Name;
+                    if (a.Name.Length > longestName.Length) longestName = a.Name;
                 }
 
                 foreach (var a in components.OfType<BoardComponentViewModel>())
                 {
-                    if (a.Name.Length > x.Length) x = a.Name;
+                    if (a.Name.Length > longestName.Length) longestName = a.Name;
                 }
 
                 using (Font font = new Font("Segoe UI", 16f))
                 {
-                    System.Drawing.Size size = TextRenderer.MeasureText(x, font);
+                    System.Drawing.Size size = TextRenderer.MeasureText(longestName, font);
 
                     return size.Width;
                 }
@@ -314,7 +314,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             {
                 try
                 {
-                    var t = SystemNumberRtdbDataHandler.ConvertToLong(value);
+                    SystemNumberRtdbDataHandler.ConvertToLong(value);
                     boardSerialNumber = value;
                     RaisePropertyChanged(() => BoardSerialNumber);
                     
@@ -360,7 +360,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             }
         }
 
-        private const int NumberHoursInDay = 24;
+        private const int BoardSystemShift = 24;
         private const int FilterNumberOfDaysInMonth = 30;
 
         public void OnResetSettings()
@@ -630,7 +630,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                     if (currentProgram != null)
                     {
                         currentProgram.UpdateCurrentSelectionByTime(BoardDateTime.DayOfWeek,
-                                                                    (Hours) ((byte) BoardDateTime.Hour));
+                                                                    (Hours) BoardDateTime.Hour);
                               
                     }
                 };
@@ -803,7 +803,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 if (component.IsSelected) bc |= cid;
             }
             systemId |= (int)bc;
-            systemId |= (CurrentBoard.BoardId << NumberHoursInDay);
+            systemId |= (CurrentBoard.BoardId << BoardSystemShift);
 
             var boardName = BoardName;
             var rawName = boardName.Utf8StringToRaw();
@@ -830,7 +830,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 dayLightSavingTimeEnabled = 1;
             }
 
-            var r = new[]{
+            return new[]{
                 new ParameterRawData( ParameterNames.BrdSystemInfo,systemId.ToRaw()), 
                 new ParameterRawData(ParameterNames.ChangeFilterPeriod ,((int)(FilterPeriod * FilterNumberOfDaysInMonth )).ToRaw()),
                 new ParameterRawData(ParameterNames.BoardName1, arrName[0].ToRaw()),
@@ -845,10 +845,6 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 new ParameterRawData(ParameterNames.BoardSerialNum2,serialNum2.ToRaw()),
                 new ParameterRawData(ParameterNames.DayLightSavingTimeEnabled,dayLightSavingTimeEnabled.ToRaw()), 
             };
-
-
-            return r;
-
         }
 
         public IEnumerable<ParameterRawData> GetRtdbDataForUnitTypeTab()
