@@ -128,7 +128,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             if (isCalibrationDone && !isCalibration)
             {
 
-                double exf; ;
+                double exf;
                 if (weeklyCalFlowEx.Value != 0)
                 {
                     exf = (double)(extFanCtrl.Value * calFlow.Value) / weeklyCalFlowEx.Value;
@@ -154,9 +154,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         void FanCtrlChanged()
         {
             string suc, euc;
-            uint u;
-            u = supFanCtrl.Value;
-            suc = u.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            suc = supFanCtrl.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
             euc = extFanCtrl.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
 
