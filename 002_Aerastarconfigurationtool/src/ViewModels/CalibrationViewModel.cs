@@ -174,14 +174,14 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
             if (storage != null)
             {
-                bool isFirstEntry = false;
+                bool isFirstEntryPassed = false;
 
                 foreach (CalibrationLogEntry entry in storage.Entries)
                 {
                     if (entry != null)
                     {
-                        var state = isFirstEntry ? CalibrationState.Weekly : CalibrationState.Initial;
-                        isFirstEntry = true;
+                        var state = isFirstEntryPassed ? CalibrationState.Weekly : CalibrationState.Initial;
+                        isFirstEntryPassed = true;
                         var status = (CalibrationResult)(entry.Status & 0x1);
                         var exhSpeed = entry.ExhaustSpeed;
                         var inletSpeed = entry.InletSpeed;
