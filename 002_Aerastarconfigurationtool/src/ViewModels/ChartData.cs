@@ -137,7 +137,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         public static TepmeratureErrors ConvertToTempError(UIntParam prm)
         {
-            return (TepmeratureErrors)((int)prm.Value);
+            return (TepmeratureErrors)prm.Value;
         }
 
         public static double ConvertToTaho(FloatParam prm)
