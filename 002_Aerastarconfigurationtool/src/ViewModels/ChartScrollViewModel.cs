@@ -70,16 +70,16 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         public void Update(int lenght)
         {
-            var arl = lenght/PartSize;
+            var lastPart = lenght/PartSize;
             if (lenght%PartSize == 0)
             {
-                arl--;
+                lastPart--;
             }
-            if (arl < 0)
+            if (lastPart < 0)
             {
-                arl = 0;
+                lastPart = 0;
             }
-            maximum = arl;
+            maximum = lastPart;
             if (value > maximum)
             {
                 value = maximum;
