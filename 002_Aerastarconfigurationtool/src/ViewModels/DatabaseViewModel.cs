@@ -115,7 +115,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             if (!SaveRtdb(dbUnitRtdb)) return;
 
             uint changeParameterValue = 1;
-            RaiseWriteRequest(new []{new ParameterRaw((ParameterNames) 253, RtdbDataConverter.ToRaw(changeParameterValue))});
+            RaiseWriteRequest(new []{new ParameterRaw(ParameterNames.NetApp_Req, RtdbDataConverter.ToRaw(changeParameterValue))});
         }
 
         public event Action ReadRequest;
