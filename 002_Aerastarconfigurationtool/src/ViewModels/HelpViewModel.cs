@@ -41,12 +41,12 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         {
             set
             {
-                string todo = value.Tag.ToString();
-                if (todo != Properties.Settings.Default.UICulture)
+                string culture = value.Tag.ToString();
+                if (culture != Properties.Settings.Default.UICulture)
                 {
                     curLang = Properties.Settings.Default.UICulture;
-                    newLang = todo;
-                    Properties.Settings.Default.UICulture = todo;
+                    newLang = culture;
+                    Properties.Settings.Default.UICulture = culture;
                     Properties.Settings.Default.Save();
                     if (LanguageChangedNew != null) 
                         LanguageChangedNew(curLang, newLang);
