@@ -150,10 +150,10 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         private void HousingChanged(HousingItemViewModel obj)
         {
-            var b = obj.Value != HousingKind.Social;
-            IsSocial = !b;
+            var isNonSocial = obj.Value != HousingKind.Social;
+            IsSocial = !isNonSocial;
             RaisePropertyChanged("IsSocial");
-            FANStep0Setting.IsEnabled = !b;
+            FANStep0Setting.IsEnabled = !isNonSocial;
             OnHousingChanged(obj.Value);
         }
 
@@ -183,7 +183,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         public void SetDepending(DataManager dataManager)
         {
-            dataManager.FireplacePresent.Changed += () => Fireplace.SetSelected((FireplaceInHouse)((int)dataManager.FireplacePresent.Value));
+            dataManager.FireplacePresent.Changed += () => Fireplace.SetSelected((FireplaceInHouse)dataManager.FireplacePresent.Value);
             var fanStep0SettingWelmetix = dataManager.FANStep0Setting;
             var fanStep1SettingWelmetix = dataManager.FANStep1Setting;
             var fanStep2SettingWelmetix = dataManager.FANStep2Setting;
