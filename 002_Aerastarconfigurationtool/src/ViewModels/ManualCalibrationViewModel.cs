@@ -158,17 +158,17 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
             if(Step == ManualCalibSteps.Repeat) RaiseExit();
 
-             if((int)Step >9)Step = ManualCalibSteps.Enter;
+             if(Step > ManualCalibSteps.Repeat)Step = ManualCalibSteps.Enter;
 
             RaiseStepped();
         }
 
         private void BusinessLogicStateChanged()
         {
-            var value1 = this._blState.Value;
-            if (value1 != oldBLState)
+            var state = this._blState.Value;
+            if (state != oldBLState)
             {
-                if (value1 == BoardBusinessLogicStates.Installer)
+                if (state == BoardBusinessLogicStates.Installer)
                 {
                     Step = ManualCalibSteps.ConMenEx;
                     RaiseRequestReadCurrentBoardSpeed();
@@ -177,7 +177,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 {
                     Step = ManualCalibSteps.Enter;
                 }
-                oldBLState = value1;
+                oldBLState = state;
                 RaiseStepped();
             }
         }
@@ -191,7 +191,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             if (currentBoardSystem != systemTypeIndex)
             {
 
-                currentBoardSystem = (int)systemTypeIndex;
+                currentBoardSystem = systemTypeIndex;
                 systemSettings.CurrentUnit = currentBoardSystem;
                 currentTable = systemSettings.GetUnitSettings(systemTypeIndex).SystemFlowPressureDropTable;
                 AplyRule();
