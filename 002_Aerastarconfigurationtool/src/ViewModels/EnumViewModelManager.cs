@@ -31,9 +31,8 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             foreach (var item in collection)
             {
                 var vm = default(I) == null ? Activator.CreateInstance<I>() : default(I);
-                var value = item;
                 var title = titleGetter != null ? titleGetter(item) : item.ToString();
-                vm.Init(value, title);
+                vm.Init(item, title);
                 items.Add(vm);
 
                 if (Object.Equals(item, selected))
