@@ -213,12 +213,12 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         #endregion
 
         public event Action<IEnumerable<ParameterRawData>> ApplyDhcp;
-        private void OnApplyDhcp(IEnumerable<ParameterRawData> parameterNames)
+        private void OnApplyDhcp(IEnumerable<ParameterRawData> parameters)
         {
             var res = ApplyDhcp;
             if (res != null)
             {
-                res(parameterNames);
+                res(parameters);
             }
         }
         public void ResetNetworkSetting(bool EnaDhcp, string CurrentIPAddress, string CurrentIPMask, string CurrentIPGateway)
