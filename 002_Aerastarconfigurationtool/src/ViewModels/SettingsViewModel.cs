@@ -45,7 +45,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         private readonly NightModeViewModal nightModeViewModal;
 
-        private readonly IEnumerable<IInformedObject> io;
+        private readonly IEnumerable<IInformedObject> informedObjects;
 
         private readonly ISystemSettings systemSettings;
 
@@ -97,11 +97,11 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             loadCmd = new RelayCommand(OnLoad, CanLoad);
             resetCmd = new RelayCommand(OnReset, CanReset);
 
-            var ogo = new InformedObject(ApplicationEventTypes.MdiLoadFinished);
-            ogo.Informed += OnLoadFinished;
-            var org = new InformedObject(ApplicationEventTypes.MdiLoadStarted);
-            org.Informed += OnLoadStarted;
-            io = new InformedObject[] { ogo, org };
+            var loadFinished = new InformedObject(ApplicationEventTypes.MdiLoadFinished);
+            loadFinished.Informed += OnLoadFinished;
+            var loadStarted = new InformedObject(ApplicationEventTypes.MdiLoadStarted);
+            loadStarted.Informed += OnLoadStarted;
+            informedObjects = new InformedObject[] { loadFinished, loadStarted };
             isCanChange = true;
         }
 
@@ -475,7 +475,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         public IEnumerable<IInformedObject> InformedObjects
         {
-            get { return io; }
+            get { return informedObjects; }
         }
 
         #endregion IObserver

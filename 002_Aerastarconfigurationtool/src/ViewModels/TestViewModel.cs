@@ -18,7 +18,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         private TestPartViewModel currentTestPart;
         private readonly BypassTestViewModel bypassViewModel;
         private readonly PreheatTestViewModel preheat;
-        private readonly IEnumerable<IInformedObject> io;
+        private readonly IEnumerable<IInformedObject> informedObjects;
         private readonly ISystemSettings systemSettings;
         private bool isCanChange;
 
@@ -46,11 +46,11 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             testParts = tp;
             if (tp.Count > 0) CurrentTestPart = testParts[0];
 
-            var ogo = new InformedObject(ApplicationEventTypes.MdiLoadFinished);
-            ogo.Informed += OnLoadFinished;
-            var org = new InformedObject(ApplicationEventTypes.MdiLoadStarted);
-            org.Informed += OnLoadStarted;
-            io = new InformedObject[] { ogo, org };
+            var loadFinished = new InformedObject(ApplicationEventTypes.MdiLoadFinished);
+            loadFinished.Informed += OnLoadFinished;
+            var loadStarted = new InformedObject(ApplicationEventTypes.MdiLoadStarted);
+            loadStarted.Informed += OnLoadStarted;
+            informedObjects = new InformedObject[] { loadFinished, loadStarted };
             isCanChange = true;
         }
 
@@ -110,7 +110,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         public IEnumerable<IInformedObject> InformedObjects
         {
-            get { return io; }
+            get { return informedObjects; }
         }
 
         private void OnLoadStarted(object sender, InformedEventArgs args)
