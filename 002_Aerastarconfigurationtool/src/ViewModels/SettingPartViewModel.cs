@@ -7,8 +7,8 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
     public class SettingPartViewModel : CitizenViewModel
     {
         #region Fields
-        private readonly string ttl;
-        private readonly ResetSettingsAvailable rsa;
+        private readonly string title;
+        private readonly ResetSettingsAvailable resetAvailable;
         #endregion Fields
 
         #region Constructors
@@ -16,8 +16,8 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         public SettingPartViewModel(CitizenId id, ResetSettingsAvailable canReset)
             :base(id)
         {
-            ttl = GetTitle(id).ToUpper();
-            rsa = canReset;
+            title = GetTitle(id).ToUpper();
+            resetAvailable = canReset;
         }
 
         #endregion Constructors
@@ -25,7 +25,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         #region Public Methods
         public string Title
         {
-            get { return ttl; }
+            get { return title; }
         }
         public virtual void OnReset()
         { }
@@ -33,7 +33,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         internal ResetSettingsAvailable ResetAvialable
         {
-            get { return this.rsa; }
+            get { return this.resetAvailable; }
         }
     
         #region Private Methods
