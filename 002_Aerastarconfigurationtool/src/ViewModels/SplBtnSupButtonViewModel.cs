@@ -15,16 +15,16 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         public SplBtnSupButtonViewModel(BoardBusinessLogicStates mode)
         {
             this.selectCmd = new RelayCommand(OnSelect);
-            this.md = mode;
+            this.mode = mode;
             this.title = GetString(mode);
             this.owner = owner;
         }
 
         readonly ICommand selectCmd;
         readonly string title;
-        readonly BoardBusinessLogicStates md;
+        readonly BoardBusinessLogicStates mode;
         readonly SplButtonViewModel owner;
-        event Action<SplBtnSupButtonViewModel> fn;
+        event Action<SplBtnSupButtonViewModel> selected;
 
         void OnSelect()
         {
@@ -35,13 +35,13 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         internal void UpdateMode(BoardBusinessLogicStates curState)
         {
-            this.Visible = curState != md;
+            this.Visible = curState != mode;
             RaisePropertyChanged("Visible");
         }
 
         public BoardBusinessLogicStates Mode
         {
-            get { return this.md; }
+            get { return this.mode; }
         }
 
         public string Title
@@ -56,14 +56,14 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         public event Action<SplBtnSupButtonViewModel> Selected
         {
-            add { this.fn += value; }
+            add { this.selected += value; }
 
-            remove { this.fn -= value; }
+            remove { this.selected -= value; }
         }
 
         public void OnSelected()
         {
-            var f = this.fn;
+            var f = this.selected;
             if (null != f)
                 f(this);
         }
