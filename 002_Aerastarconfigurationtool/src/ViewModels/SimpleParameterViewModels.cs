@@ -11,18 +11,18 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         private byte dutyCycle;
         private bool enable;
         private readonly String name;
-        private readonly ParameterNames pn;
+        private readonly ParameterNames paramName;
 
         public void UpdateValue(uint paramVal)
         {
             uint enableField = (paramVal >> 24) & 0xff;
-            uint reserved = (paramVal >> 16) & 0xff;
+            uint dutyCycle = (paramVal >> 16) & 0xff;
             uint seatBackThreshold = (paramVal >>  8) & 0xff;
             uint speedRatio = (paramVal >>  0) & 0xff;
 
             SpeedRatio = (byte)speedRatio;
             AutoSetback = (byte)seatBackThreshold;
-            DutyCycle = (byte)reserved;            
+            DutyCycle = (byte)dutyCycle;            
             IsEnabled = ( (byte)enableField > 0 );
         }
 
@@ -40,7 +40,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         public FanStepViewModel(ParameterNames parName, String stepName)
         {
-            pn = parName;
+            paramName = parName;
             name = stepName;
         }
 
@@ -51,7 +51,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         public ParameterNames ParamName
         {
-            get { return pn; }
+            get { return paramName; }
         }
 
         public byte SpeedRatio
