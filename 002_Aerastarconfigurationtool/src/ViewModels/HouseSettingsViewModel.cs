@@ -184,16 +184,16 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         public void SetDepending(DataManager dataManager)
         {
             dataManager.FireplacePresent.Changed += () => Fireplace.SetSelected((FireplaceInHouse)dataManager.FireplacePresent.Value);
-            var fanStep0SettingWelmetix = dataManager.FANStep0Setting;
-            var fanStep1SettingWelmetix = dataManager.FANStep1Setting;
-            var fanStep2SettingWelmetix = dataManager.FANStep2Setting;
-            var fanStep3SettingWelmetix = dataManager.FANStep3Setting;
-            var fanStep4SettingWelmetix = dataManager.FANStep4Setting;
-            fanStep0SettingWelmetix.Changed += () => FANStep0Setting.UpdateValue(fanStep0SettingWelmetix.Value);
-            fanStep1SettingWelmetix.Changed += () => FANStep1Setting.UpdateValue(fanStep1SettingWelmetix.Value);
-            fanStep2SettingWelmetix.Changed += () => FANStep2Setting.UpdateValue(fanStep2SettingWelmetix.Value);
-            fanStep3SettingWelmetix.Changed += () => FANStep3Setting.UpdateValue(fanStep3SettingWelmetix.Value);
-            fanStep4SettingWelmetix.Changed += () => FANStep4Setting.UpdateValue(fanStep4SettingWelmetix.Value);
+            var fanStep0Setting = dataManager.FANStep0Setting;
+            var fanStep1Setting = dataManager.FANStep1Setting;
+            var fanStep2Setting = dataManager.FANStep2Setting;
+            var fanStep3Setting = dataManager.FANStep3Setting;
+            var fanStep4Setting = dataManager.FANStep4Setting;
+            fanStep0Setting.Changed += () => FANStep0Setting.UpdateValue(fanStep0Setting.Value);
+            fanStep1Setting.Changed += () => FANStep1Setting.UpdateValue(fanStep1Setting.Value);
+            fanStep2Setting.Changed += () => FANStep2Setting.UpdateValue(fanStep2Setting.Value);
+            fanStep3Setting.Changed += () => FANStep3Setting.UpdateValue(fanStep3Setting.Value);
+            fanStep4Setting.Changed += () => FANStep4Setting.UpdateValue(fanStep4Setting.Value);
         }
 
         #endregion
