@@ -279,7 +279,7 @@ namespace Valbetra.Dornezo.Configurator
 
             InstanceManager.Container.Resolve<INotifier>().
                                        Notify(ApplicationEventTypes.LoadStarted,
-                                              new LoadStartedEventArgs(TargetLoadTypes.DatabaseP11));
+                                              new LoadStartedEventArgs(TargetLoadTypes.WeekProgram));
 
             boardCmn.WriteWeekProgram(confVm.SettingsViewModel.BoardInfoViewModal.WeekProgramEditorViewModel.GetWeek11Program());
         }
@@ -300,7 +300,7 @@ namespace Valbetra.Dornezo.Configurator
 
             InstanceManager.Container.Resolve<INotifier>().
                                        Notify(ApplicationEventTypes.LoadStarted,
-                                              new LoadStartedEventArgs(TargetLoadTypes.DatabaseP11));
+                                              new LoadStartedEventArgs(TargetLoadTypes.WeekProgram));
             boardCmn.LoadWeekProgram(WeekProgramNumbers.P11);
         }
 
@@ -448,7 +448,7 @@ namespace Valbetra.Dornezo.Configurator
         ///<param name="progress">prcent of progress</param>
         private void readerLogsManager_LoadProgress(int progress)
         {
-            InstanceManager.Container.Resolve<INotifier>().Notify(ApplicationEventTypes.OperationProgressChanged,
+            InstanceManager.Container.Resolve<INotifier>().Notify(ApplicationEventTypes.LoadProgressChanged,
                                                                   new LoadProgressChangedEventArgs(progress));
         }
 
@@ -496,7 +496,7 @@ namespace Valbetra.Dornezo.Configurator
         private void CalibrationViewModelLoadRequestCommand(LoadRequestCommandEventArgs args)
         {
             args.RequestResult = boardCmn.LoadLog(LogKind.Calibration);
-            OnLoadLogStarted(args, TargetLoadTypes.Sealing);
+            OnLoadLogStarted(args, TargetLoadTypes.CalibrationLog);
         }
 
         /// <summary>
@@ -506,7 +506,7 @@ namespace Valbetra.Dornezo.Configurator
         private void PlotViewModelLoadRequestCommand(LoadRequestCommandEventArgs args)
         {
             args.RequestResult = boardCmn.LoadLog(LogKind.History);
-            OnLoadLogStarted(args, TargetLoadTypes.Database);
+            OnLoadLogStarted(args, TargetLoadTypes.HistoryDatabase);
         }
 
         /// <summary>
@@ -516,7 +516,7 @@ namespace Valbetra.Dornezo.Configurator
         private void AlarmLogViewModelLoadRequestCommand(LoadRequestCommandEventArgs args)
         {
             args.RequestResult = boardCmn.LoadLog(LogKind.Alarm);
-            OnLoadLogStarted(args, TargetLoadTypes.Alarms);
+            OnLoadLogStarted(args, TargetLoadTypes.AlarmLog);
         }
 
         private static void OnLoadLogStarted(LoadRequestCommandEventArgs args, TargetLoadTypes target)

@@ -33,11 +33,11 @@ namespace DorviVel.Tests
             var panel = new BoardCommunicationViewModel();
             distributor.RegisterObserver(panel);
 
-            distributor.Notify(ApplicationEventTypes.LoadStarted, new LoadStartedEventArgs(TargetLoadTypes.Database));
+            distributor.Notify(ApplicationEventTypes.LoadStarted, new LoadStartedEventArgs(TargetLoadTypes.HistoryDatabase));
             Assert.True(panel.IsShown);
             Assert.Equal(0, panel.Progress);
 
-            distributor.Notify(ApplicationEventTypes.OperationProgressChanged, new LoadProgressChangedEventArgs(60));
+            distributor.Notify(ApplicationEventTypes.LoadProgressChanged, new LoadProgressChangedEventArgs(60));
             Assert.Equal(60, panel.Progress);
             Assert.Equal(Resources.BoardCommunication_Load_HistoryLog, panel.Message);
 

@@ -44,8 +44,8 @@ namespace DorviVel.Tests
 
             // as GeneralController sends them
             var notifier = container.Resolve<INotifier>();
-            notifier.Notify(ApplicationEventTypes.LoadStarted, new LoadStartedEventArgs(TargetLoadTypes.Alarms));
-            notifier.Notify(ApplicationEventTypes.OperationProgressChanged, new LoadProgressChangedEventArgs(40));
+            notifier.Notify(ApplicationEventTypes.LoadStarted, new LoadStartedEventArgs(TargetLoadTypes.AlarmLog));
+            notifier.Notify(ApplicationEventTypes.LoadProgressChanged, new LoadProgressChangedEventArgs(40));
             notifier.Notify(ApplicationEventTypes.LoadFinished, new InformedEventArgs());
 
             Assert.Equal(new[] { 40 }, observer.Progress);

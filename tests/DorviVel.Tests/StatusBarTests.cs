@@ -23,7 +23,7 @@ namespace DorviVel.Tests
             vm.PropertyChanged += (sender, args) => changed.Add(args.PropertyName);
 
             vm.Role = Roles.Installer;
-            distributor.Notify(ApplicationEventTypes.ApplicationReady, new InformedEventArgs());
+            distributor.Notify(ApplicationEventTypes.SwitchedToDemo, new InformedEventArgs());
 
             Assert.Contains("StringRole", changed);
             Assert.Equal(Resources.Authentication_LoginName_Installer, vm.StringRole);

@@ -95,7 +95,7 @@ namespace Valbetra.Dornezo.Configurator.Utils
             onceParams = new List<ParameterNames>();
             writeParams = new List<ParameterRawData>();
             isMonitoring = false;
-            infoObjects = new[] { new InformedObject(ApplicationEventTypes.ChAppClosing) };
+            infoObjects = new[] { new InformedObject(ApplicationEventTypes.ApplicationClosed) };
 
             infoObjects[0].Informed +=
                 delegate

@@ -1,21 +1,18 @@
 namespace Valbetra.Dornezo.Core
 {
     /// <summary>
-    /// Application events. Names of one event from two generations share its value.
+    /// Application events.
     /// </summary>
     public enum ApplicationEventTypes
     {
         ApplicationStarted,
-        ApplicationReady,
-        SwitchedToDemo = ApplicationReady,
+        SwitchedToDemo,
         ApplicationClosed,
-        ChAppClosing = ApplicationClosed,
         Connect,
         Disconnect,
         LoadStarted,
         LoadFinished,
         LoadProgressChanged,
-        OperationProgressChanged = LoadProgressChanged,
         MdiLoadStarted,
         MdiLoadFinished
     }

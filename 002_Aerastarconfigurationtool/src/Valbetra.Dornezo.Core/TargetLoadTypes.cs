@@ -1,7 +1,7 @@
 namespace Valbetra.Dornezo.Core
 {
     /// <summary>
-    /// What a load reads from the board. Names of one target from two generations share its value.
+    /// What a load reads from the board.
     /// </summary>
     public enum TargetLoadTypes
     {
@@ -9,10 +9,6 @@ namespace Valbetra.Dornezo.Core
         CalibrationLog,
         HistoryDatabase,
         SettingsDatabase,
-        WeekProgram,
-        Alarms = AlarmLog,
-        Sealing = CalibrationLog,
-        Database = HistoryDatabase,
-        DatabaseP11 = WeekProgram
+        WeekProgram
     }
 }

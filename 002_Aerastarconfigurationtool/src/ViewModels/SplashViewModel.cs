@@ -204,7 +204,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             if (workMode == AppWorkMode.Demo)
             {
                 var notifier = InstanceManager.Container.Resolve<INotifier>();
-                notifier.Notify(ApplicationEventTypes.ApplicationReady, new InformedEventArgs());
+                notifier.Notify(ApplicationEventTypes.SwitchedToDemo, new InformedEventArgs());
             }
         }
 
