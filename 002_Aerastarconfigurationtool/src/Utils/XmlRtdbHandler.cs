@@ -140,7 +140,7 @@ namespace Valbetra.Dornezo.Configurator.Utils
         {
             IEnumerable<ParameterRawData> table = from parameterRawData in result.Data
                                                   select new { parameterRawData = parameterRawData, cnf = rtdbConfig.GetEntry(parameterRawData.Name) } into a
-                                                  where a.cnf.Access == ParameterAccess.ReadWrite
+                                                  where a.cnf.Access == ParameterAccess.RW
                                                   select a.parameterRawData;
             return table.ToArray();
         }

@@ -6,7 +6,6 @@ namespace Valbetra.Dornezo.Rtdb
     public enum ParameterAccess
     {
         RO,
-        RW,
-        ReadWrite = RW
+        RW
     }
 }
