@@ -16,14 +16,14 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 {
     public class TestPartViewModel : CitizenViewModel
     {
-        private readonly string ttl;
-        private readonly ResetSettingsAvailable rsa;
+        private readonly string title;
+        private readonly ResetSettingsAvailable resetAvailable;
 
         public TestPartViewModel(CitizenId id, ResetSettingsAvailable canReset) :
             base(id)
         {
-            ttl = GetTitle(id).ToUpper();
-            rsa = canReset;
+            title = GetTitle(id).ToUpper();
+            resetAvailable = canReset;
         }
 
         private static string GetTitle(CitizenId id)
@@ -46,12 +46,12 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         internal ResetSettingsAvailable ResetAvialable
         {
-            get { return rsa; }
+            get { return resetAvailable; }
         }
 
         public string Title
         {
-            get { return ttl; }
+            get { return title; }
         }
     }
 

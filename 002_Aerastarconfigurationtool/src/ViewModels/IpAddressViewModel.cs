@@ -66,7 +66,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
       Data2 = (byte)((val >> 8) & 0xFF);
       Data3 = (byte)(val & 0xFF);
     }
-    public void SetValue1(UInt32 val)
+    public void SetValueLowByteFirst(UInt32 val)
     {
         Data3 = (byte)((val >> 24));
         Data2 = (byte)((val >> 16) & 0xFF);

@@ -224,9 +224,9 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         public void ResetNetworkSetting(bool EnaDhcp, string CurrentIPAddress, string CurrentIPMask, string CurrentIPGateway)
         {
             IsDhcp = EnaDhcp;
-            ipvm.SetValue1(BitConverter.ToUInt32(System.Net.IPAddress.Parse(CurrentIPAddress).GetAddressBytes(), 0));
-            mvm.SetValue1(BitConverter.ToUInt32(System.Net.IPAddress.Parse(CurrentIPMask).GetAddressBytes(), 0));
-            gwvm.SetValue1(BitConverter.ToUInt32(System.Net.IPAddress.Parse(CurrentIPGateway).GetAddressBytes(), 0));
+            ipvm.SetValueLowByteFirst(BitConverter.ToUInt32(System.Net.IPAddress.Parse(CurrentIPAddress).GetAddressBytes(), 0));
+            mvm.SetValueLowByteFirst(BitConverter.ToUInt32(System.Net.IPAddress.Parse(CurrentIPMask).GetAddressBytes(), 0));
+            gwvm.SetValueLowByteFirst(BitConverter.ToUInt32(System.Net.IPAddress.Parse(CurrentIPGateway).GetAddressBytes(), 0));
             bReset = true;
         }
     }
